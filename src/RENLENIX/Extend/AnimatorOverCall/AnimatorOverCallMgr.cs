@@ -1,0 +1,90 @@
+/*
+ * Adds Animator extension methods that start a state, set a trigger or set a bool, and that hand a
+ * completion callback to AnimatorOverCallMgr.I. Two helpers also add or remove an (int,int)
+ * callback directly. An AnimatorOverCall component forwards OverCall to
+ * AnimatorOverCallMgr.I.HandleEvent under the id given by SetInstanceID, and it removes that id
+ * when destroyed.
+ */
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace RENLENIX.Extend.AnimatorOverCall
+{
+    public static class AnimatorExtend
+    {
+        public static void Play(this Animator animator, string name,System.Action action, int layout = 0)
+        {
+            // When the layer lacks the state, nothing plays and no callback is registered; only an
+            // error naming the state is logged.
+            if(animator.HasState(layout, Animator.StringToHash(name)))
+            {
+                animator.Play(name, layout);
+                AnimatorOverCallMgr.I.AddListener(animator, action);
+            }
+            else
+            {
+                Debug.LogError("没有：" + name + "State");
+            }
+        }
+        public static void SetTrigger(this Animator animator, string name, System.Action action, int layout = 0)
+        {
+            // The check looks for a state whose name equals the trigger parameter, so the trigger
+            // is set only when such a state exists on the layer.
+            if (animator.HasState(layout, Animator.StringToHash(name)))
+            {
+                animator.SetTrigger(name);
+                AnimatorOverCallMgr.I.AddListener(animator, action);
+            }
+            else
+            {
+                Debug.LogError("没有：" + name + "State");
+            }
+        }
+        public static void SetBool(this Animator animator,string name, bool isOn, System.Action action,int layout = 0)
+        {
+            if (animator.HasState(layout, Animator.StringToHash(name)))
+            {
+                animator.SetBool(name, isOn);
+                AnimatorOverCallMgr.I.AddListener(animator, action);
+            }
+            else
+            {
+                Debug.LogError("没有：" + name + "State");
+            }
+        }
+        public static void AddOverCall(this Animator animater,Action<int,int> action)
+        {
+            AnimatorOverCallMgr.I.AddListener(animater, action);
+        }
+        public static void RemoveOverCall(this Animator animater, Action<int, int> action)
+        {
+            AnimatorOverCallMgr.I.RemoveListener(animater, action);
+        }
+        
+    }
+
+    [DisallowMultipleComponent]
+    class AnimatorOverCall : MonoBehaviour
+    {
+        /// <summary>
+        /// Stays null until SetInstanceID is called, so an OverCall made before that passes null to
+        /// HandleEvent.
+        /// </summary>
+        string instanceID;
+        internal void SetInstanceID(string id)
+        {
+            this.instanceID = id;
+        }
+
+        //动画事件调用的方法
+        public void OverCall()
+        {
+            AnimatorOverCallMgr.I.HandleEvent(instanceID);
+        }
+        void OnDestroy()
+        {
+            AnimatorOverCallMgr.I.RemoveHandleEvent(instanceID);
+        }
+    }
+}
