@@ -221,7 +221,7 @@ public class BallController : MonoBehaviour
         float z = 0;
 
 
-        if (type == FaQiuOrientation.LeftFaQiu)
+        if (type == FaQiuOrientation.leftFaQiu)
         {
             // Depth grows with energy up to ballFrontMaxEnergy, scaled by the serve point z and k;
             // Abs keeps it pointing to +z and the +3 gives a minimum depth even at zero energy.
@@ -567,7 +567,7 @@ public class BallController : MonoBehaviour
 
 
         // Mirrors the player serve with z negated so the ball flies toward −z.
-        if (type == FaQiuOrientation.LeftFaQiu)
+        if (type == FaQiuOrientation.leftFaQiu)
         {
             if (energy > DataMgr.GetMe().GetBallConf().ballFrontMaxEnergy)
             {

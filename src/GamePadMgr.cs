@@ -54,7 +54,7 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
     /// <param name="zVel"></param>
     public void SetPadVel(int gamepad,float xVel,float yVel,float zVel)
     {
-        if (gamepad == (int)GamepadType.Left)
+        if (gamepad == (int)KinectGamepad.left)
         {
             // Each controller keeps a sliding window of at most 30 samples, dropping the oldest
             // when full.
@@ -72,7 +72,7 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
             yVelList.Add(yVel);
             zVelList.Add(zVel);
         }
-        else if (gamepad == (int)GamepadType.Right)
+        else if (gamepad == (int)KinectGamepad.right)
         {
             if (offCurDataCount < dataMaxCount)
             {

@@ -34,8 +34,8 @@ public class P1FaQiuState : State<P1Controller>
 
     private void PlayFaQiu()
     {
-        UI_Fight.GetMe().DisplayGood(isDisplayGood: true, isloop: true, owner.transform);
-        UI_Fight.GetMe().ShowFaqiuTip(isDisplay: true, isPlayer: false);
+        UI_Fight.GetMe().DisplayGood(true, true, owner.transform);
+        UI_Fight.GetMe().ShowFaqiuTip(true, false);
         owner.Anim.SetInteger("faQiu", 1);
     }
 }

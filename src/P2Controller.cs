@@ -1,8 +1,6 @@
 using UnityEngine;
-using FuckBall;
 using System;
 using DG.Tweening;
-using GameControlHandler;
 using System.Collections.Generic;
 
 public class P2Controller : MonoBehaviour
@@ -136,7 +134,7 @@ public class P2Controller : MonoBehaviour
 
         // Every static subscription here is removed again in OnDestroy; a new one should be paired
         // there too, or the handler keeps firing on a destroyed object.
-        ShouBingSDK.hongsezhuce(ShouShiAction);
+        ShouBingSDK.hongsezhuce(ShouShiAction, true);
 
 
     }
@@ -706,7 +704,7 @@ public class P2Controller : MonoBehaviour
 
         GameMgr.podium -= GoPodium;
 
-        ShouBingSDK.lansezhuce(ShouShiAction, false);
+        ShouBingSDK.hongsezhuce(ShouShiAction, false);
     }
 
 

@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using System;
 using Spine.Unity;
-using GUIAnimator.Example;
 
 public class UI_Fight : BaseUI
 {

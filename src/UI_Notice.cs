@@ -1,13 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-public struct MessageTip
-{
-    public string Msg;
-    public Action Ok;
-    public Action No;
-}
-
 public class UI_Notice : BaseUI
 {
     /// <summary>

@@ -45,18 +45,18 @@ public class UI_wait1 : BaseUI
     {
         // Only the Kinect and PC types pick a prompt; any other type leaves both objects as the
         // scene set them.
-        if (keyMgr.instance.gamepadType == R.GamepadType.Kinect)
+        if (keyMgr.instance.gamepadType == GamepadType.Kinect)
         {
             transform.Find("GoOn").gameObject.SetActive(true);
             transform.Find("GoOn_RC").gameObject.SetActive(false);
         }
-        else if (keyMgr.instance.gamepadType == R.GamepadType.PC)
+        else if (keyMgr.instance.gamepadType == GamepadType.PC)
         {
             transform.Find("GoOn").gameObject.SetActive(false);
             transform.Find("GoOn_RC").gameObject.SetActive(true);
         }
         base.Start();
-        musicMgr.getMe().PlayMusic("bgm_Fight", R.SceneType.bgm, true, 0.7f);
+        musicMgr.getMe().PlayMusic("bgm_Fight", SceneType.bgm, true, 0.7f);
         Transform t = transform.Find("Img_AvatarL");
         Img_AvatarL = transform.Find("Img_AvatarL");
         Img_AvatarR = transform.Find("Img_AvatarR");

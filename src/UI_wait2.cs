@@ -49,18 +49,18 @@ public class UI_wait2 : BaseUI
     {
         // Only the Kinect and PC types pick a prompt; any other type leaves both objects as the
         // scene set them.
-        if (keyMgr.instance.gamepadType == R.GamepadType.Kinect)
+        if (keyMgr.instance.gamepadType == GamepadType.Kinect)
         {
             transform.Find("GoOn").gameObject.SetActive(true);
             transform.Find("GoOn_RC").gameObject.SetActive(false);
         }
-        else if (keyMgr.instance.gamepadType == R.GamepadType.PC)
+        else if (keyMgr.instance.gamepadType == GamepadType.PC)
         {
             transform.Find("GoOn").gameObject.SetActive(false);
             transform.Find("GoOn_RC").gameObject.SetActive(true);
         }
         base.Start();
-        musicMgr.getMe().PlayMusic("bgm_Begin", R.SceneType.bgm, true, 1f);
+        musicMgr.getMe().PlayMusic("bgm_Begin", SceneType.bgm, true, 1f);
         Transform t = transform.Find("Img_AvatarL");
         // The left slot is filtered before the fields are cached, and the other three right after
         // the tweens start. The tweens only move the parent objects, so the child visibility set

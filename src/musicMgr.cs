@@ -4,7 +4,6 @@
  * SceneType. Start creates the sources, PlayMusic, PlaySound and the button helpers use them, and
  * bofangyinxiao gates the effects.
  */
-using EasyJoystick;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -176,7 +176,8 @@ public enum GamepadType
 {
     None,
     PC,
-    Kinect
+    Kinect,
+    Normal
 }
 public enum SceneType
 {

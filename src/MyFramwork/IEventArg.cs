@@ -1,0 +1,10 @@
+/*
+ * Marker for the listener wrappers EventManager stores under one dictionary, whatever their
+ * argument form.
+ */
+namespace MyFramwork
+{
+    public interface IEventArg
+    {
+    }
+}
