@@ -224,7 +224,7 @@ public class UI_P1vsPCModel : BaseUI
         DOTween.Kill("Role");
         DOTween.Kill("RoleMove");
 
-        animator = CurTrans.GetComponentInChildren<Animator>();
+        animator = CurTrans.GetComponentInChildren<Animator>(true);
 
         CurTrans.Find("Role").localPosition = Vector3.zero;
 

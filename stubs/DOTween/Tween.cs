@@ -161,7 +161,12 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!hooked) { hooked = true; Engine.TweenTick += Tick; }
+            if (!hooked)
+            {
+                hooked = true;
+                Engine.TweenTick += Tick;
+                Engine.Resetting += () => KillAll(); // a new world drops the old one's tweens
+            }
             active.Add(t);
         }
 

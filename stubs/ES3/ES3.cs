@@ -34,7 +34,7 @@ public static class ES3
     {
         string file = settings.FullPath;
         JsonData root = File.Exists(file) ? Read(file) : JsonMapper.ToObject("{}");
-        root[key] = JsonMapper.ToObject(JsonMapper.ToJson(value));
+        root[key] = JsonMapper.ToObject(JsonMapper.ToJson(new[] { value }))[0]; // wrapped: LitJson writes no bare numbers
         Directory.CreateDirectory(Path.GetDirectoryName(file));
         File.WriteAllText(file, root.ToJson());
     }
@@ -45,7 +45,9 @@ public static class ES3
         JsonData root = Read(file);
         if (!root.ContainsKey(key))
             throw new KeyNotFoundException("Key \"" + key + "\" was not found in " + file);
-        return JsonMapper.ToObject<T>(root[key].ToJson());
+        var wrap = new JsonData();
+        wrap.Add(root[key]);
+        return JsonMapper.ToObject<T[]>(wrap.ToJson())[0];
     }
 
     public static bool FileExists(string filePath, ES3Settings settings) =>

@@ -33,7 +33,7 @@ static class Program
                 if (line == "show") Show();
                 else { Do(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); Report(); }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e)
             {
                 Console.WriteLine("? " + line + "  (" + e.Message + ")");
             }

@@ -150,12 +150,12 @@ namespace UnityEngine
             AnimationClip c = current;
             float from = time;
             time += dt * speed;
-            foreach (AnimationEvent e in c.eventList.Where(e => e.time > from - 1e-6f && e.time <= time + 1e-6f && !(from > 0 && e.time <= from)).ToArray())
+            foreach (AnimationEvent e in c.eventList.Where(e => (from == 0 || e.time > from + 1e-6f) && e.time <= time + 1e-6f).ToArray())
             {
                 if (!this || current != c) return;
                 Fire(e);
             }
-            if (current == c && time >= c.length) { current = null; time = 0; }
+            if (current == c && time >= c.length - 1e-6f) { current = null; time = 0; }
         }
 
         void Fire(AnimationEvent e)

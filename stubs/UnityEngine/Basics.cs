@@ -69,7 +69,8 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Log(message?.ToString() ?? "Null");
         public static void LogWarning(object message) => Engine.Log("Warning: " + message);
         public static void LogError(object message) => Engine.Log("Error: " + message);
-        public static void LogException(Exception e) => Engine.Log("Exception: " + e);
+        public static void LogException(Exception e) =>
+            Engine.Log("Exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
