@@ -262,7 +262,7 @@ public class BeginTests
         Assert.NotNull(Open("UI_Begin_RC"));
         Boot(firstLoad: false, GamepadType.None);
         Harness.Run(0.1f);
-        Assert.Empty(uiMgr.getMe().uiList.Where(ui => ui != null));
+        Assert.DoesNotContain(uiMgr.getMe().uiList, ui => ui != null);
     }
 
     // Rules: keyMgr

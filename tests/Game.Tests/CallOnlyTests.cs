@@ -14,10 +14,11 @@ public class CallOnlyTests
     static string TextAt(BaseUI ui, string path) => ui.transform.Find(path).GetComponent<Text>().text;
     static bool Open(string name) => BaseUI.getMe(name) != null;
 
-    /// <summary>Boots to the Begin scene's first screen, then opens the screen on top of it.</summary>
-    static void BootAndOpen(System.Action<bool> showOrHide, GamepadType gamepad)
+    /// <summary>Boots to the Begin scene's first screen, sets the game's state, then opens the screen on top.</summary>
+    static void BootAndOpen(System.Action<bool> showOrHide, GamepadType gamepad, System.Action setup = null)
     {
         Harness.Boot(gamepad: gamepad);
+        setup?.Invoke();
         Harness.Run(0.1f);
         showOrHide(true);
         Harness.Run(0.1f);
@@ -52,13 +53,13 @@ public class CallOnlyTests
         Harness.Press(KeyCode.Escape);      // both keys are ignored for 2 s
         Harness.Press(KeyCode.Return);
         Assert.True(Open("UI_ReadyFight"));
-        Assert.False(Open("UI_Notice") || Harness.Logged("GameStart"));
+        Assert.False(Open("UI_Notice") || Open("UI_Fight"));
         Harness.Run(1.8f);
         Assert.True(Shown(ui, "RankingBoard/GoOn"));
         Harness.Press(KeyCode.Return);
         Assert.False(Open("UI_ReadyFight"));
-        Assert.True(Harness.Logged("GameStart"));
-        Assert.True(Open("UI_Fight"));
+        Assert.True(Open("UI_Fight"));      // GameMgr.GameStart
+        Assert.True(GameMgr.instance.P1.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -147,8 +148,7 @@ public class CallOnlyTests
     [Fact]
     public void ShowTipPicksTheTipByModeAndReturnLoadsTheFight()
     {
-        GameMgr.gameModel = GameModel.P1vsP2;
-        BootAndOpen(UI_ShowTip.ShowOrHide, GamepadType.PC);
+        BootAndOpen(UI_ShowTip.ShowOrHide, GamepadType.PC, () => GameMgr.gameModel = GameModel.P1vsP2);
         BaseUI ui = BaseUI.getMe("UI_ShowTip");
         Assert.True(Shown(ui, "TipDuizhan"));
         Assert.False(Shown(ui, "TipSingle"));
@@ -174,9 +174,7 @@ public class CallOnlyTests
     [Fact]
     public void ExplainWalksTheStepsThenPagesAndShowsTheCharge()
     {
-        ShouBingSDK.leftGamepadBatteryLevel = 75;
-        ShouBingSDK.rightGamepadBatteryLevel = 40;
-        BootAndOpen(UI_Explain.ShowOrHide, GamepadType.PC);
+        BootAndOpen(UI_Explain.ShowOrHide, GamepadType.PC, () => { ShouBingSDK.leftGamepadBatteryLevel = 75; ShouBingSDK.rightGamepadBatteryLevel = 40; });
         var ui = UI_Explain.GetMe();
         Assert.Equal("75%", TextAt(ui, "Content/LeftBatteryLevel/TexDianLiang"));
         Assert.Equal("40%", TextAt(ui, "Content/RightBatteryLevel/TexDianLiang"));

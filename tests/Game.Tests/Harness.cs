@@ -12,6 +12,34 @@ using Xunit;
 public static class Harness
 {
     public static readonly List<string> Log = new List<string>();
+    static List<(FieldInfo field, object value)> statics;
+
+    /// <summary>The game keeps state in statics across scenes; each test starts from their first values.</summary>
+    static void ResetStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(GameMgr).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                        statics.Add((f, f.GetValue(null) is System.Collections.IList l && !(l is Array) ? new System.Collections.ArrayList(l) : f.GetValue(null)));
+            }
+        }
+        foreach (var (f, v) in statics)
+        {
+            if (v is System.Collections.ArrayList items && f.GetValue(null) is System.Collections.IList list)
+            {
+                list.Clear();
+                foreach (object x in items) list.Add(x);
+            }
+            else f.SetValue(null, v);
+        }
+        com.holyblade.CyberSdk.DeviceMessage.m_instance = new com.holyblade.CyberSdk.DeviceMessage();
+    }
 
     /// <summary>Boots scene 0 as a fresh start; firstLoad false boots it as a return to Begin.</summary>
     public static void Boot(bool firstLoad = true, GamepadType gamepad = GamepadType.None)
@@ -20,8 +48,8 @@ public static class Harness
         Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Engine.Output = line => Log.Add(line);
         Log.Clear();
+        ResetStatics();
         SetStatic(typeof(BeginBootstrap), "open", !firstLoad);
-        SetStatic(typeof(DataMgr), "g_itemData", null);
         UnityEngine.Random.InitState(7);
         Engine.Boot();
         Singleton<keyMgr>.instance.gamepadType = gamepad;
