@@ -28,6 +28,7 @@ public class CallOnlyTests
     static void BootFight(GameModel model, string p1, string p2, string pc1, string pc2)
     {
         Harness.Boot(gamepad: GamepadType.PC);
+        Harness.Run(2.1f);                  // past the Begin scene's splash
         GameMgr.gameModel = model;
         GameMgr.p1Name = p1; GameMgr.p2Name = p2; GameMgr.pc1Name = pc1; GameMgr.pc2Name = pc2;
         SceneManager.LoadScene("Fight");
@@ -83,12 +84,11 @@ public class CallOnlyTests
 
     // ---- UI_Results ----
 
-    /// <summary>A match in the Fight scene, started from the line-up, with the given totals.</summary>
+    /// <summary>A match in the Fight scene, started from its waiting screen, with the given totals.</summary>
     static void PlayedMatch(GameModel model, int player, int rival, CurrBoutWin last)
     {
         BootFight(model, "Lad", "Girl", "Sister", "Uncle");
-        UI_ReadyFight.ShowOrHide(true);
-        Harness.Run(2.1f);
+        Harness.Run(0.6f);
         Harness.Press(KeyCode.Return);
         Harness.Run(1f);
         GameMgr.instance.playerScore = player;
@@ -118,8 +118,13 @@ public class CallOnlyTests
         Harness.Press(KeyCode.Return);
         Assert.False(Open("UI_Results"));
         Assert.True(Harness.Logged("GoPodium"));
-        Assert.True(Open("UI_wait1"));
+        Assert.Equal(100f, GameMgr.instance.P1.position.y, 2);   // off court until the rematch begins
         Assert.Equal(0, GameMgr.instance.PlayerScore);
+        Assert.True(Open("UI_wait1"));
+        Harness.Run(1.1f);
+        Harness.Press(KeyCode.Return);
+        Assert.False(Open("UI_wait1"));
+        Assert.Equal(2, Harness.Log.FindAll(l => l == "GameStart").Count);
     }
 
     [Fact]
@@ -226,6 +231,31 @@ public class CallOnlyTests
         Assert.True(Shown(rc, "Content/About/FalseStart"));
         Harness.Press(KeyCode.Escape);
         Assert.False(Open("UI_Explain_RC"));
+    }
+
+    static void Pad(int device, int keyCode)
+    {
+        com.holyblade.CyberSdk.DeviceMessage.m_instance.Key(device, keyCode, true);
+        Harness.Run(0.1f);
+    }
+
+    [Fact]
+    public void ExplainOnTheGamepadPagesWithTheTriggersAndDropsThemOnClose()
+    {
+        BootAndOpen(UI_Explain.ShowOrHide, GamepadType.Kinect, () => Singleton<keyMgr>.instance.ChangeGameMode(GameModel.P1vsP2));
+        var ui = UI_Explain.GetMe();
+        Pad(1, 127);                        // R2: locked until the last step
+        Assert.True(Shown(ui, "Content/About/XvLi"));
+        for (int i = 0; i < 3; i++) Pad(1, 130);    // A
+        Assert.True(Shown(ui, "Content/About/UseSkill"));
+        Pad(2, 126);                        // L2
+        Assert.True(Shown(ui, "Content/About/JiaSu"));
+        Pad(1, 127);
+        Assert.True(Shown(ui, "Content/About/UseSkill"));
+        Pad(2, 131);                        // B closes
+        Assert.False(Open("UI_Explain"));
+        Assert.DoesNotContain(keyMgr.rightGamepadR2KeyDownAction?.GetInvocationList() ?? new System.Delegate[0], d => d.Target is UI_Explain);
+        Assert.DoesNotContain(keyMgr.leftGamepadL2KeyDownAction?.GetInvocationList() ?? new System.Delegate[0], d => d.Target is UI_Explain);
     }
 
     // ---- UI_Role ----
