@@ -30,6 +30,8 @@ public class FightScreenTests
     static Transform Open(string name) => BaseUI.getMe(name)?.transform;
     static string Text(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
     static bool Shown(Transform t, string path) => t.Find(path).gameObject.activeSelf;
+    /// <summary>No script (the screens' lookups included) threw along the way.</summary>
+    static void NoErrors() => Assert.DoesNotContain(Harness.Log, l => l.StartsWith("Exception"));
 
     [Fact]
     public void PreMatchShowsTheFightersAndReturnAfterOneSecondStartsTheMatch()
@@ -49,6 +51,7 @@ public class FightScreenTests
         Assert.Null(Open("UI_wait1"));
         Assert.NotNull(Open("UI_Fight"));
         Assert.True(Harness.Logged("GameStart"));
+        NoErrors();
     }
 
     [Fact]
@@ -73,6 +76,7 @@ public class FightScreenTests
         PadA();
         Assert.Null(Open("UI_wait2"));
         Assert.NotNull(Open("UI_Fight"));
+        NoErrors();
     }
 
     [Fact]
@@ -124,6 +128,7 @@ public class FightScreenTests
         Assert.Null(Open("UI_Fight"));
         Harness.Run(1f);
         Assert.True(Harness.Logged("Scene loaded: Main"));
+        NoErrors();
     }
 
     [Fact]
@@ -168,6 +173,7 @@ public class FightScreenTests
         Transform f = Open("UI_Fight");
         Assert.Equal(("0", "0"), (Text(f, "FightContent/SingleScore/PlayerScore/Score"), Text(f, "Scoreboard/OneSelf")));
         Assert.Equal(2, Harness.Log.FindAll(l => l == "GameStart").Count);
+        NoErrors();
     }
 
     /// <summary>Starts the match with the left hand's A, then ends a bout won by this side as a landing does, one point before the end.</summary>
@@ -202,6 +208,7 @@ public class FightScreenTests
         Assert.True(Shown(r, "Img_AvatarL/Girl") && Shown(r, "Img_AvatarL2/Sister") && Shown(r, "Img_AvatarR/Lad") && Shown(r, "Img_AvatarR2/Uncle"));
         PadA();
         Assert.NotNull(Open("UI_wait2"));
+        NoErrors();
     }
 
     [Fact]
@@ -223,6 +230,7 @@ public class FightScreenTests
         Assert.False(Shown(f, "Scoreboard/Maskduifang"));
         Harness.Run(1.6f);   // the next bout
         Assert.False(Shown(f, "Scoreboard"));
+        NoErrors();
     }
 
     [Fact]
