@@ -16,7 +16,7 @@ static class Program
     static void Main()
     {
         Engine.DataRoot = AppContext.BaseDirectory;
-        Engine.Output = line => Console.WriteLine("[" + Time.time.ToString("0.00") + "] " + line);
+        Engine.Output = Print;
         bool echo = Console.IsInputRedirected;
         Engine.Boot();
         Frames(SettleFrames);
@@ -26,6 +26,7 @@ static class Program
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
+            Flush();
             if (echo) Console.WriteLine("> " + line);
             if (line == "quit") break;
             try
@@ -41,6 +42,25 @@ static class Program
     }
 
     static bool Prompt() { Console.Write("> "); return true; }
+
+    static string lastLine;
+    static int repeats;
+
+    /// <summary>Prints a log line with the game time; a run of the same line is folded into a count.</summary>
+    static void Print(string line)
+    {
+        if (line == lastLine) { repeats++; return; }
+        Flush();
+        lastLine = line;
+        Console.WriteLine("[" + Time.time.ToString("0.00") + "] " + line);
+    }
+
+    static void Flush()
+    {
+        if (repeats > 0) Console.WriteLine("  (x" + repeats + " more, to " + Time.time.ToString("0.00") + ")");
+        repeats = 0;
+        lastLine = null;
+    }
 
     static void Frames(int n) { for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame(); }
 
@@ -84,6 +104,7 @@ static class Program
     /// <summary>Screens opened and closed since the last report, and the top screen's current button.</summary>
     static void Report()
     {
+        Flush();
         List<GameObject> now = OpenScreens();
         List<GameObject> closed = screens.Where(s => !now.Contains(s)).ToList();
         List<GameObject> opened = now.Where(s => !screens.Contains(s)).ToList();

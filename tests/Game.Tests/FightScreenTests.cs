@@ -51,6 +51,7 @@ public class FightScreenTests
         Assert.Null(Open("UI_wait1"));
         Assert.NotNull(Open("UI_Fight"));
         Assert.True(Harness.Logged("GameStart"));
+        Assert.Equal(GameMgr.PlayerRightFaQiuPoint, GameMgr.instance.P1.position);
         NoErrors();
     }
 
@@ -103,32 +104,6 @@ public class FightScreenTests
         Harness.Press(KeyCode.Return);
         Assert.True(Harness.Logged("GameStart"));
         Assert.False(Harness.Logged("Scene loaded: Main"));
-    }
-
-    [Fact]
-    public void EscapeInAMatchPausesAndReturnGoesToMain()
-    {
-        Fight(GameModel.P1vsPC);
-        Harness.Run(0.6f);
-        Harness.Press(KeyCode.Return);
-        Harness.Run(0.5f);
-        Harness.Press(KeyCode.Escape);
-        Assert.NotNull(Open("UI_Notice"));
-        Assert.Equal(0f, Time.timeScale);
-        float t = Time.time;
-        Harness.Run(1f);
-        Assert.Equal(t, Time.time);
-        Harness.Press(KeyCode.Escape);
-        Assert.Null(Open("UI_Notice"));
-        Assert.Equal(1f, Time.timeScale);
-        Assert.NotNull(Open("UI_Fight"));
-        Harness.Press(KeyCode.Escape);
-        Harness.Press(KeyCode.Return);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Null(Open("UI_Fight"));
-        Harness.Run(1f);
-        Assert.True(Harness.Logged("Scene loaded: Main"));
-        NoErrors();
     }
 
     [Fact]

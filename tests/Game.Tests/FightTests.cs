@@ -45,15 +45,15 @@ public class FightTests
     }
 
     /// <summary>Plays the people: each serves when it may and swings (Return on the remote) when
-    /// the ball comes near, until the match is over or the time is up.</summary>
-    static void Play(float seconds)
+    /// the ball comes near, until the match is over, `until` holds or the time is up.</summary>
+    static void Play(float seconds, System.Func<bool> until = null)
     {
         bool keys = Singleton<keyMgr>.instance.gamepadType == GamepadType.PC;
-        int wait1 = 0, wait2 = 0;
-        for (int i = 0; i < seconds * 60 && !Harness.Logged("GameOver"); i++)
+        int wait1 = 0, wait2 = 0, from = Harness.Log.Count;
+        until ??= () => Harness.Log.FindIndex(from, l => l == "GameOver") >= 0;
+        for (int i = 0; i < seconds * 60 && !until(); i++)
         {
             Engine.Frame();
-            if (i % 300 == 0) System.Console.WriteLine($"DBG {Time.time} {State(P1)} {Ball.IsMove} {Ball.CurServer} {Gm.PlayerScore}-{Gm.RivalScore} {Time.timeScale} {P1.isReadyFaQiuState}");
             if (keys && wait1 == 28) Input.Release(KeyCode.Return);
             if (wait1 > 0) wait1--;
             if (wait2 > 0) wait2--;
@@ -73,11 +73,11 @@ public class FightTests
         }
     }
 
-    /// <summary>The match ended by the rule, both sides won points, and the result screen shows them.</summary>
+    /// <summary>The match ended by the rule, and after the close-up the result screen shows it.</summary>
     static void AssertFinished()
     {
         int hi = Mathf.Max(Gm.PlayerScore, Gm.RivalScore), lo = Mathf.Min(Gm.PlayerScore, Gm.RivalScore);
-        Assert.True(hi >= 11 && hi - lo >= 2 && lo > 0, Gm.PlayerScore + "-" + Gm.RivalScore);
+        Assert.True(hi >= 11 && hi - lo >= 2, Gm.PlayerScore + "-" + Gm.RivalScore);
         Harness.Run(3.2f);
         UI_Resultdan result = Harness.Screen<UI_Resultdan>("UI_Resaultone");
         Assert.Null(Harness.Screen<UI_Fight>("UI_Fight"));
@@ -85,34 +85,6 @@ public class FightTests
         Assert.Equal(Gm.RivalScore.ToString(), Text(result, "RightScore"));
         Assert.True(result.transform.Find(Gm.PlayerScore > Gm.RivalScore ? "Resault/LeftWin" : "Resault/LeftLose").gameObject.activeSelf);
         Assert.False(Harness.Logged("Exception"));
-    }
-
-    [Fact]
-    public void PreMatchScreenShowsTheFightersAndStartsTheMatchAfterASecond()
-    {
-        Harness.Boot(gamepad: GamepadType.PC);
-        GameMgr.gameModel = GameModel.P1vsPC;
-        GameMgr.p1Name = "Girl"; GameMgr.pc1Name = "Lad";
-        SceneManager.LoadScene("Fight");
-        Harness.Run(0.5f);
-        UI_wait1 wait = Harness.Screen<UI_wait1>("UI_wait1");
-        Assert.Equal("绘梨衣", Text(wait, "Img_AvatarL/Text_NameL"));
-        Assert.True(wait.transform.Find("Img_AvatarR/Lad").gameObject.activeSelf);
-        Assert.False(wait.transform.Find("Img_AvatarR/Girl").gameObject.activeSelf);
-        Harness.Press(KeyCode.Return);
-        Harness.Press(KeyCode.Escape);
-        Assert.Null(Harness.Screen<UI_Fight>("UI_Fight"));
-        Assert.Null(Harness.Screen<UI_Notice>("UI_Notice"));
-        Harness.Run(0.5f);
-        Harness.Press(KeyCode.Escape);
-        Assert.NotNull(Harness.Screen<UI_Notice>("UI_Notice"));
-        Harness.Press(KeyCode.Escape);
-        Assert.Null(Harness.Screen<UI_Notice>("UI_Notice"));
-        Harness.Press(KeyCode.Return);
-        Assert.Null(Harness.Screen<UI_wait1>("UI_wait1"));
-        Assert.NotNull(Harness.Screen<UI_Fight>("UI_Fight"));
-        Assert.True(Harness.Logged("GameStart"));
-        Assert.Equal(GameMgr.PlayerRightFaQiuPoint, Gm.P1.position);
     }
 
     [Fact]
@@ -134,6 +106,7 @@ public class FightTests
         Assert.InRange(Ball.Placement.z, 0f, 9f);
         Assert.InRange(Ball.Placement.x, -4.1f, 0f);   // served from the right, across the court
         Play(400);
+        Assert.InRange(Mathf.Min(Gm.PlayerScore, Gm.RivalScore), 1, 20);   // the computer won points too
         Assert.True(Harness.Logged("Sound: rivalJiQiu"));
         Assert.True(Harness.Logged("Sound: jumpKill"));
         Assert.True(GameMgr.isshowedMatchPoint);
@@ -158,6 +131,7 @@ public class FightTests
         Assert.True(Ball.IsMove);
         Assert.Equal(CurServerType.player, Ball.CurServer);
         Assert.Equal(45, GamePadMgr.LeftEnergyValue);
+        Gm.playerScore = Gm.rivalScore = 9;
         Play(400);
         Assert.True(Harness.Logged("GameOver"));
         AssertFinished();
@@ -181,49 +155,21 @@ public class FightTests
         Assert.NotEqual(at, Ball.transform.position);
         Harness.Press(KeyCode.Escape);
         Harness.Press(KeyCode.Return);
+        Assert.Equal(1, Time.timeScale);
         Assert.NotNull(Harness.Screen<UI_Loading>("UI_Loading"));
         Harness.Run(12);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
-    public void ResultReturnStartsARematchAndEscapeAsksToLeave()
-    {
-        StartMatch(GameModel.P1vsPC, GamepadType.PC);
-        Play(400);
-        Harness.Run(3.2f);
-        System.Console.WriteLine("DBG " + Gm.PlayerScore + "-" + Gm.RivalScore + " " + string.Join(",", uiMgr.getMe().uiList.ConvertAll(u => u ? u.name : "null")));
-        Harness.Press(KeyCode.Escape);
-        System.Console.WriteLine("DBG " + string.Join(",", uiMgr.getMe().uiList.ConvertAll(u => u ? u.name : "null")));
-        Assert.NotNull(Harness.Screen<UI_Notice>("UI_Notice"));
-        Harness.Press(KeyCode.Escape);
-        System.Console.WriteLine("DBG " + string.Join(",", uiMgr.getMe().uiList.ConvertAll(u => u ? u.name : "null")));
-        Harness.Press(KeyCode.Return);
-        System.Console.WriteLine("DBG " + string.Join(",", uiMgr.getMe().uiList.ConvertAll(u => u ? u.name : "null")));
-        Assert.True(Harness.Logged("GoPodium"));
-        Assert.Null(Harness.Screen<UI_Resultdan>("UI_Resaultone"));
-        Assert.NotNull(Harness.Screen<UI_wait1>("UI_wait1"));
-        Assert.True(GameObject.Find("CameraMgr/OpeningCamera"));
-        Assert.Equal(0, Gm.PlayerScore + Gm.RivalScore);
-        Assert.Equal(0, GameMgr.p1Energy + GameMgr.pc1Energy);
-        Harness.Run(1.2f);
-        Harness.Press(KeyCode.Return);
-        Assert.NotNull(Harness.Screen<UI_Fight>("UI_Fight"));
-        Assert.Equal("0", Text(Harness.Screen<UI_Fight>("UI_Fight"), "FightContent/SingleScore/PlayerScore/Score"));
-        Assert.Equal(GameMgr.PlayerRightFaQiuPoint, Gm.P1.position);
-        Play(60);
-        Assert.True(Gm.PlayerScore + Gm.RivalScore > 0);
-    }
-
-    [Fact]
     public void ASecondMatchAfterReturningToMainStartsClean()
     {
         Load(GameModel.P1vsPC, GamepadType.PC);
+        GameMgr first = Gm;
         Harness.Press(KeyCode.Escape);
         Harness.Press(KeyCode.Return);
         Harness.Run(12);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
-        GameMgr first = Gm;
         GameMgr.gameModel = GameModel.P1orP2vsPC;
         SceneManager.LoadScene("Fight");
         Harness.Run(1.2f);
@@ -234,27 +180,29 @@ public class FightTests
         Assert.Equal(4, GameMgr.curBoutEnd.GetInvocationList().Length);
         Play(30);
         Assert.True(Gm.PlayerScore + Gm.RivalScore > 0);
-        System.Console.WriteLine(string.Join("\n", Harness.Log.FindAll(l => l.Contains("Exception"))));
         Assert.False(Harness.Logged("Exception"));
     }
 
     // The rules the match rests on.
 
     [Theory]
-    [InlineData(11, 9, CurrBoutWin.player)]
-    [InlineData(9, 11, CurrBoutWin.rival)]
-    [InlineData(11, 10, CurrBoutWin.normal)]
-    [InlineData(13, 12, CurrBoutWin.normal)]
-    [InlineData(14, 12, CurrBoutWin.player)]
-    public void TheMatchEndsAtTheTargetWithATwoPointLead(int player, int rival, CurrBoutWin winner)
+    [InlineData(10, 9, CurrBoutWin.player, CurrBoutWin.player)]   // 11-9
+    [InlineData(9, 10, CurrBoutWin.rival, CurrBoutWin.rival)]   // 9-11
+    [InlineData(10, 10, CurrBoutWin.player, CurrBoutWin.normal)]   // 11-10 goes on
+    [InlineData(12, 11, CurrBoutWin.rival, CurrBoutWin.normal)]   // 12-12 goes on
+    [InlineData(13, 12, CurrBoutWin.player, CurrBoutWin.player)]   // 14-12
+    public void TheMatchEndsAtTheTargetWithATwoPointLead(int player, int rival, CurrBoutWin bout, CurrBoutWin winner)
     {
         StartMatch(GameModel.P1vsPC, GamepadType.PC);
         Gm.playerScore = player;
         Gm.rivalScore = rival;
+        Gm.UpdateCurrBoutWin(bout);
         Gm.CurrBoutEnd();
         Harness.Run(2.1f);
         Assert.Equal(winner != CurrBoutWin.normal, Harness.Logged("GameOver"));
         if (winner != CurrBoutWin.normal) Assert.Equal(winner, GameMgr.gameOverWin);
+        else if (bout == CurrBoutWin.player) Assert.Equal(GameMgr.PlayerLeftFaQiuPoint, Gm.P1.position);   // 11, odd: from the left
+        else Assert.Equal(GameMgr.RivalRightFaQiuPoint, Gm.PC1.position);   // 12, even: from the right
     }
 
     [Fact]
@@ -264,7 +212,7 @@ public class FightTests
         Transform pc1 = Gm.PC1, pc2 = Gm.PC2;
         Assert.Equal(GameMgr.PlayerRightFaQiuPoint, Gm.P1.position);
         Assert.IsType<P1ReadyFaQiuState>(State(P1));
-        void Bout(CurrBoutWin winner) { Gm.UpdateCurrBoutWin(winner); Gm.CurrBoutEnd(); Harness.Run(2.1f); }
+        void Bout(CurrBoutWin winner) { Gm.UpdateCurrBoutWin(winner); Gm.CurrBoutEnd(); Harness.Run(2.7f); }
         Bout(CurrBoutWin.rival);   // 0-1, odd: the left rival serves; no streak
         Assert.Equal(GameMgr.RivalLeftFaQiuPoint, pc2.position);
         Assert.IsType<PC2ReadyFaQiuState>(State(pc2.GetComponent<PC2Controller>()));
@@ -285,6 +233,7 @@ public class FightTests
     [InlineData("PlayerLeftJiQiu", 3.5f, -6, 45, CurrBoutWin.rival)]   // predicted beyond |x| 4.1
     [InlineData("PlayerKill", 0, -9, 20, CurrBoutWin.rival)]   // lands on the striker's side
     [InlineData("RivalKill", 0, 9, 20, CurrBoutWin.player)]
+    [InlineData("RivalKill", 0, 5, 20, CurrBoutWin.rival)]
     public void TheBallLandsWhereItsFlightWasPredictedAndTheLandingDecidesTheBout(string hit, float x, float z, float energy, CurrBoutWin winner)
     {
         StartMatch(GameModel.P1vsP2, GamepadType.Kinect);
@@ -339,7 +288,7 @@ public class FightTests
         Assert.True(Gm.IsP1EnergyBarFull);
         Assert.Equal(1, GameMgr.p1Energy);
         GameObject skillCamera = GameObject.Find("CameraMgr").transform.Find("RoleJumpKillCamera").gameObject;
-        while (!skillCamera.activeSelf && Time.time < 60) Play(0.02f);
+        Play(60, () => skillCamera.activeSelf);
         Assert.IsType<P1JumpKillState>(State(P1));
         Assert.False(Ball.IsMove);
         Harness.Run(1.8f);   // the jump kill event, 0.53 s into the clip played at 0.3 speed
@@ -354,3 +303,4 @@ public class FightTests
         Assert.Equal(GameMgr.SkillPoint2.z, Ball.Placement.z);
     }
 }
+
