@@ -40,7 +40,6 @@ namespace UnityEngine
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
         public int shortNameHash { get; internal set; }
-        public int fullPathHash => shortNameHash;
         public bool IsName(string n) => Animator.StringToHash(n) == shortNameHash;
     }
 
@@ -93,12 +92,9 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { parameters[name] = true; Check(name, true); }
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool v) => Set(name, v);
         public void SetInteger(string name, int v) => Set(name, v);
         public void SetFloat(string name, float v) => Set(name, v);
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
 
         void Set(string name, object v)

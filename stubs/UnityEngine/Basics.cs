@@ -16,7 +16,6 @@ namespace UnityEngine
         /// <summary>Inside FixedUpdate it is the fixed step, as in the engine.</summary>
         public static float deltaTime => Engine.inFixedUpdate ? fixedDeltaTime : _deltaTime;
         public static float unscaledDeltaTime => _unscaledDeltaTime;
-        public static float fixedTime => time;
 
         internal static void Reset() { timeScale = 1; time = unscaledTime = 0; frameCount = 0; _deltaTime = _unscaledDeltaTime = 0; }
         internal static void BeginFrame()
@@ -60,8 +59,6 @@ namespace UnityEngine
         }
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetKey(KeyCode k) => held.Contains(k);
-        public static bool anyKeyDown => down.Count > 0;
     }
 
     public static class Debug
@@ -71,20 +68,12 @@ namespace UnityEngine
         public static void LogError(object message) => Engine.Log("Error: " + message);
         public static void LogException(Exception e) =>
             Engine.Log("Exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
-
-    public enum RuntimePlatform { Android, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {
         public static string persistentDataPath => Engine.PersistentDataPath;
         public static string streamingAssetsPath => Path.Combine(Engine.DataRoot, "StreamingAssets");
-        public static string dataPath => Engine.DataRoot;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = 60;
         public static void Quit() { Engine.Log("Application.Quit"); Engine.QuitRequested = true; }
     }
 
@@ -111,7 +100,6 @@ namespace UnityEngine
             else if (File.Exists(bas + ".png"))
             {
                 if (type.IsAssignableFrom(typeof(Sprite))) result = new Sprite { name = Path.GetFileName(path) };
-                else if (type.IsAssignableFrom(typeof(Texture2D))) result = new Texture2D { name = Path.GetFileName(path) };
             }
             if (result != null) cache[key] = result;
             return result;
@@ -120,15 +108,7 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
     [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }
 
 namespace UnityEngine

@@ -1,5 +1,5 @@
 // Stand-ins for the engine's built-in components and assets: Camera, AudioSource/AudioClip,
-// Rigidbody, ParticleSystem, renderers and materials, Sprite/Texture.
+// Rigidbody, ParticleSystem, renderers and materials, Sprite.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float depth;
         public const int Width = 1920, Height = 1080;
@@ -19,7 +18,6 @@ namespace UnityEngine
             Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>())
                 .Where(c => c.enabled && c).OrderBy(c => c.depth).ThenBy(c => c.id).ToArray();
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault();
-        public int allCamerasCount => allCameras.Length;
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -56,8 +54,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool mute;
-        public bool playOnAwake;
         float endTime = -1;
         bool looping;
 
@@ -76,24 +72,18 @@ namespace UnityEngine
             endTime = Math.Max(endTime, Time.time + c.length);
         }
         public void Stop() { looping = false; endTime = -1; }
-        public void Pause() => Stop();
     }
 
     public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 
     /// <summary>Holds the body's settings; the game moves its objects itself, so nothing is simulated.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1, drag, angularDrag;
         public RigidbodyConstraints constraints;
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f / mass;
     }
 
     public class ParticleSystem : Component
@@ -127,11 +117,7 @@ namespace UnityEngine
         public Material material { get => materials[0]; set => materials[0] = value; }
         internal override void OnCloned(Component original) { _materials = null; }
     }
-    public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public void Clear() { } }
 
-    public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
 }

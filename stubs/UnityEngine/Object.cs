@@ -37,7 +37,6 @@ namespace UnityEngine
             (T)Engine.Clone(original, parent, (position, rotation));
         public static void Destroy(Object o) => Engine.RequestDestroy(o, 0);
         public static void Destroy(Object o, float t) => Engine.RequestDestroy(o, t);
-        public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -140,11 +139,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb && !c.destroyed) Engine.Call(mb, methodName, value);
         }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => SendMessage(methodName, value);
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(true)) Engine.Call(mb, methodName, value);
-        }
 
         /// <summary>Finds an active object by name, or by a path from a root ("Terrain/X").</summary>
         public static GameObject Find(string name)
@@ -165,11 +159,8 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g && g.activeInHierarchy && g.tag == tag);
         public bool CompareTag(string t) => tag == t;
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {
@@ -210,7 +201,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -230,7 +220,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             Engine.Call(this, methodName, null);
         }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -239,13 +228,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A running routine; `yield return null` or a number waits a frame, WaitForSeconds scaled time.</summary>
     public class Coroutine : YieldInstruction
@@ -255,7 +237,6 @@ namespace UnityEngine
         internal bool done;
         object waiting;
         float waitLeft;
-        bool unscaledWait;
         int lastFrame = -1;
         Stack<IEnumerator> nested = new Stack<IEnumerator>();
 
@@ -271,13 +252,11 @@ namespace UnityEngine
                 switch (waiting)
                 {
                     case WaitForSeconds _:
-                    case WaitForSecondsRealtime _:
-                        waitLeft -= unscaledWait ? Time.unscaledDeltaTime : Time.deltaTime;
+                        waitLeft -= Time.deltaTime;
                         if (waitLeft > 1e-5f) return;
                         break;
                     case Coroutine c when !c.done: return;
                     case AsyncOperation op when !op.isDone: return;
-                    case CustomYieldInstruction cy when cy.keepWaiting: return;
                 }
             }
             waiting = null;
@@ -297,18 +276,9 @@ namespace UnityEngine
                 object y = cur.Current;
                 if (y is IEnumerator inner) { nested.Push(inner); continue; }
                 waiting = y;
-                if (y is WaitForSeconds w) { waitLeft = w.seconds; unscaledWait = false; }
-                else if (y is WaitForSecondsRealtime wr) { waitLeft = wr.seconds; unscaledWait = true; }
+                if (y is WaitForSeconds w) waitLeft = w.seconds;
                 return;
             }
         }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
     }
 }

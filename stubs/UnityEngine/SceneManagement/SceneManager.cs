@@ -10,8 +10,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public GameObject[] GetRootGameObjects() =>
-            Engine.AllObjects.Where(g => g.transform.parent == null && !g.keep).ToArray();
     }
 
     public static class SceneManager

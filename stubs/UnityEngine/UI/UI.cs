@@ -7,41 +7,28 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
-        public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-    }
+    public class RawImage : Graphic { }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
-
-    public class Button : Selectable
+    public class Button : Behaviour
     {
         public UnityEvent onClick = new UnityEvent();
         internal override void OnCloned(Component original) { onClick = new UnityEvent(); }
     }
 
-    public class Slider : Selectable
+    public class Slider : Behaviour
     {
         public float minValue, maxValue = 1f;
         float _value;
