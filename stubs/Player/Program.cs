@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using com.holyblade.CyberSdk;
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,15 +90,9 @@ static class Program
     static bool Pick(string word, string yes, string no) =>
         word == yes ? true : word == no ? false : throw new FormatException(yes + " or " + no);
 
-    /// <summary>Active objects holding a component whose class derives from the game's BaseUI.</summary>
+    /// <summary>The game's open screens, oldest first.</summary>
     static List<GameObject> OpenScreens() =>
-        Engine.AllObjects.Where(go => go.activeInHierarchy && go.GetComponents<Component>().Any(c => ScreenOf(c))).ToList();
-
-    static bool ScreenOf(Component c)
-    {
-        for (Type t = c?.GetType(); t != null; t = t.BaseType) if (t.Name == "BaseUI") return true;
-        return false;
-    }
+        uiMgr.getMe().uiList.Where(ui => ui != null).Select(ui => ui.gameObject).ToList();
 
     /// <summary>Screens opened and closed since the last report, and the top screen's current button.</summary>
     static void Report()
@@ -119,10 +112,8 @@ static class Program
     {
         GameObject top = screens.LastOrDefault();
         if (top == null) return "(no screen)";
-        Component ui = top.GetComponents<Component>().First(ScreenOf);
-        MethodInfo m = ui.GetType().GetMethod("GetCurButton", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-        UnityEngine.Object b = m?.Invoke(m.IsStatic ? null : ui, null) as UnityEngine.Object;
-        return b ? top.name + " / " + Path(((Component)b).transform, top.transform) : top.name + " / (none)";
+        Button b = top.GetComponent<BaseUI>().GetCurButton();
+        return b ? top.name + " / " + Path(b.transform, top.transform) : top.name + " / (none)";
     }
 
     static void Show()

@@ -24,7 +24,6 @@ namespace UnityEngine
         public float length;
         internal string condition;
         internal List<AnimationEvent> eventList = new List<AnimationEvent>();
-        public AnimationEvent[] events => eventList.ToArray();
         public void AddEvent(AnimationEvent e) => eventList.Add(e);
         internal AnimationClip Copy() => new AnimationClip { name = name, length = length, condition = condition, eventList = eventList.ToList() };
     }
@@ -95,7 +94,6 @@ namespace UnityEngine
         public void SetBool(string name, bool v) => Set(name, v);
         public void SetInteger(string name, int v) => Set(name, v);
         public void SetFloat(string name, float v) => Set(name, v);
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
 
         void Set(string name, object v)
         {

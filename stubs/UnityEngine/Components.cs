@@ -17,7 +17,6 @@ namespace UnityEngine
         public static Camera[] allCameras =>
             Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>())
                 .Where(c => c.enabled && c).OrderBy(c => c.depth).ThenBy(c => c.id).ToArray();
-        public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault();
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -86,27 +85,21 @@ namespace UnityEngine
         public void MoveRotation(Quaternion r) => transform.rotation = r;
     }
 
+    /// <summary>Nothing is drawn, so playing and stopping change nothing the game reads.</summary>
     public class ParticleSystem : Component
     {
-        bool playing;
-        public bool isPlaying => playing;
-        public void Play() { playing = true; }
-        public void Play(bool withChildren) { playing = true; }
-        public void Stop() { playing = false; }
-        public void Stop(bool withChildren) { playing = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
+    /// <summary>Shader values are not drawn and nothing reads them back.</summary>
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Color color = Color.white;
-        public void SetFloat(string n, float v) => floats[n] = v;
-        public float GetFloat(string n) => floats.TryGetValue(n, out float v) ? v : 0;
+        public void SetFloat(string n, float v) { }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material[] _materials;
         /// <summary>Per-renderer material instances, made on first read.</summary>
         public Material[] materials
@@ -114,7 +107,6 @@ namespace UnityEngine
             get => _materials ??= new[] { new Material { name = name } };
             set => _materials = value;
         }
-        public Material material { get => materials[0]; set => materials[0] = value; }
         internal override void OnCloned(Component original) { _materials = null; }
     }
     public class SkinnedMeshRenderer : Renderer { }

@@ -23,7 +23,7 @@ namespace UnityEngine
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Animator> animators = new List<Animator>();
-        static List<(Object obj, float left)> pendingDestroys = new List<(Object, float)>();
+        static List<Object> pendingDestroys = new List<Object>();
         static object pendingScene;
         static float fixedAccumulator;
         internal static bool inFixedUpdate;
@@ -72,12 +72,11 @@ namespace UnityEngine
             TweenTick?.Invoke();
             foreach (Animator a in animators.ToArray()) if (a && a.isActiveAndEnabled) a.Advance(Time.deltaTime);
             Broadcast("LateUpdate");
-            for (int i = 0; i < pendingDestroys.Count; i++)
+            while (pendingDestroys.Count > 0)
             {
-                var (obj, left) = pendingDestroys[i];
-                left -= Time.deltaTime;
-                if (left <= 1e-6f) { pendingDestroys.RemoveAt(i--); DestroyNow(obj); }
-                else pendingDestroys[i] = (obj, left);
+                Object obj = pendingDestroys[0];
+                pendingDestroys.RemoveAt(0);
+                DestroyNow(obj);
             }
             if (pendingScene != null)
             {
@@ -185,10 +184,10 @@ namespace UnityEngine
             else if (b is MonoBehaviour mb && mb.awoken) Call(mb, "OnDisable", null);
         }
 
-        internal static void RequestDestroy(Object o, float t)
+        internal static void RequestDestroy(Object o)
         {
             if (o is null || o.destroyed) return;
-            pendingDestroys.Add((o, t));
+            pendingDestroys.Add(o);
         }
 
         internal static void DestroyNow(Object o)
@@ -262,7 +261,6 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name);
             go.activeSelf_ = src.activeSelf_;
-            go.layer = src.layer; go.tag = src.tag;
             go.transform.CopyLocal(src.transform);
             map[src] = go; map[src.transform] = go.transform;
             foreach (Component c in src.components)

@@ -88,8 +88,6 @@ namespace UnityEngine
                 case "pos": go.transform.localPosition = (Vector3)Convert(value, typeof(Vector3)); return;
                 case "rot": go.transform.localRotation = Quaternion.Euler((Vector3)Convert(value, typeof(Vector3))); return;
                 case "scale": go.transform.localScale = (Vector3)Convert(value, typeof(Vector3)); return;
-                case "tag": go.tag = value; return;
-                case "layer": go.layer = int.Parse(value); return;
             }
             int dot = key.IndexOf('.');
             string comp = key.Substring(0, dot), memberName = key.Substring(dot + 1);
@@ -98,11 +96,8 @@ namespace UnityEngine
             for (Type t = target.GetType(); t != null && member == null; t = t.BaseType)
                 member = (MemberInfo)t.GetField(memberName, Any | BindingFlags.DeclaredOnly) ?? t.GetProperty(memberName, Any | BindingFlags.DeclaredOnly);
             if (member == null) throw new Exception($"Listing: {comp} has no member {memberName}");
-            Type mt = Type(member);
-            Type et = mt.IsArray ? mt.GetElementType() : mt.IsGenericType ? mt.GetGenericArguments()[0] : mt;
-            if (typeof(Object).IsAssignableFrom(et) && !typeof(Sprite).IsAssignableFrom(et) && !typeof(AudioClip).IsAssignableFrom(et))
-                refs.Add((target, member, value, go));
-            else SetMember(target, member, Convert(value, mt));
+            if (typeof(Object).IsAssignableFrom(Type(member))) refs.Add((target, member, value, go));
+            else SetMember(target, member, Convert(value, Type(member)));
         }
 
         static Type Type(MemberInfo m) => m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
@@ -114,13 +109,6 @@ namespace UnityEngine
         /// <summary>An object reference is a path from a root of the listing ("Ball", "Terrain/X"), or a scene object's path.</summary>
         static object Resolve(string value, Type type, GameObject at, List<GameObject> roots)
         {
-            if (type.IsArray || type.IsGenericType)
-            {
-                Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var items = value.Split(';').Select(p => Resolve(p, et, at, roots)).ToList();
-                if (type.IsArray) { Array a = Array.CreateInstance(et, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); return a; }
-                var l = (IList)Activator.CreateInstance(type); foreach (var x in items) l.Add(x); return l;
-            }
             string[] parts = value.Split('/');
             GameObject go = roots.FirstOrDefault(r => r.name == parts[0])?.transform.Find(string.Join("/", parts.Skip(1)))?.gameObject
                 ?? at.transform.Find(value)?.gameObject ?? GameObject.Find(value);
@@ -134,24 +122,10 @@ namespace UnityEngine
         {
             if (t == typeof(string)) return v;
             if (t == typeof(float)) return F(v);
-            if (t == typeof(int)) return int.Parse(v);
             if (t == typeof(bool)) return v == "1" || v.ToLowerInvariant() == "true";
-            if (t == typeof(double)) return double.Parse(v, CultureInfo.InvariantCulture);
-            if (t.IsEnum) return Enum.Parse(t, v);
             float[] n = t.IsValueType && t.Namespace == "UnityEngine" ? v.Split(',').Select(F).ToArray() : null;
             if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
-            if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
-            if (t == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
             if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
-            if (t == typeof(Sprite)) return Resources.Load<Sprite>(v);
-            if (t == typeof(AudioClip)) return Resources.Load<AudioClip>(v);
-            if (t.IsArray)
-            {
-                string[] items = v.Split(';');
-                Array a = Array.CreateInstance(t.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) a.SetValue(Convert(items[i], t.GetElementType()), i);
-                return a;
-            }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var l = (IList)Activator.CreateInstance(t);

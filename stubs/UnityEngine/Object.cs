@@ -35,8 +35,7 @@ namespace UnityEngine
             (T)Engine.Clone(original, null, (position, rotation));
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             (T)Engine.Clone(original, parent, (position, rotation));
-        public static void Destroy(Object o) => Engine.RequestDestroy(o, 0);
-        public static void Destroy(Object o, float t) => Engine.RequestDestroy(o, t);
+        public static void Destroy(Object o) => Engine.RequestDestroy(o);
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -65,8 +64,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal List<Component> components = new List<Component>();
         public Transform transform { get; }
-        public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -79,7 +76,6 @@ namespace UnityEngine
             if (!asset) Engine.objects.Add(this);
         }
         public override string name { get => _name; set => _name = value; }
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => !destroyed && !isAsset && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -107,7 +103,6 @@ namespace UnityEngine
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -159,7 +154,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public bool CompareTag(string t) => tag == t;
     }
 
     public class Component : Object
@@ -168,15 +162,11 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject?.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-        public bool CompareTag(string t) => gameObject.tag == t;
         /// <summary>Copies engine state that must not be shared with the original (overridden by stand-ins).</summary>
         internal virtual void OnCloned(Component original) { }
     }
@@ -209,9 +199,7 @@ namespace UnityEngine
             co.Step(true);
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName, null));
         public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine) => coroutines.Where(c => c.routine == routine).ToList().ForEach(StopCoroutine);
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
         public void Invoke(string methodName, float time) =>
             StartCoroutine(InvokeLater(methodName, time));

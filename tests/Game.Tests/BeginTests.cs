@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using com.holyblade.CyberSdk;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,21 +13,7 @@ public class BeginTests
 {
     static DeviceMessage Pad => DeviceMessage.m_instance;
 
-    /// <summary>Boots Begin as a fresh process would: the statics the game keeps across scenes are cleared first.</summary>
-    static void Boot(bool firstLoad = true, GamepadType gamepad = GamepadType.None)
-    {
-        foreach (Type t in new[] { typeof(keyMgr), typeof(LianJieAndroid), typeof(ShouBingSDK) })
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-        ((System.Collections.IList)typeof(ShouBingSDK).GetField("gamepadModeList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-        ShouBingSDK.gamepadMode = 0;
-        ShouBingSDK.leftGamepadBatteryLevel = ShouBingSDK.rightGamepadBatteryLevel = 100;
-        Harness.SetStatic(typeof(UI_Begin), "isshowConnect", false);
-        Harness.SetStatic(typeof(GamepadBatteryLevel), "isDisplayLeftGamepadBatteryLevelHint", false);
-        Harness.SetStatic(typeof(GamepadBatteryLevel), "isDisplayRightGamepadBatteryLevelHint", false);
-        DeviceMessage.m_instance = new DeviceMessage();
-        Harness.Boot(firstLoad, gamepad);
-    }
+    static void Boot(bool firstLoad = true, GamepadType gamepad = GamepadType.None) => Harness.Boot(firstLoad, gamepad);
 
     static BaseUI Open(string name) => Harness.Screen<BaseUI>(name);
     static Transform Part(string screen, string path) => Open(screen).transform.Find(path);

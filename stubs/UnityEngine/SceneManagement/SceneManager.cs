@@ -17,7 +17,6 @@ namespace UnityEngine.SceneManagement
         static Scene active;
         public static Scene GetActiveScene() => active;
         public static void LoadScene(string name) => Engine.RequestScene(name);
-        public static void LoadScene(int index) => Engine.RequestScene(index);
         public static AsyncOperation LoadSceneAsync(string name) => new AsyncOperation(name);
         public static AsyncOperation LoadSceneAsync(int index) => new AsyncOperation(index);
 

@@ -1,6 +1,5 @@
 // Stand-ins for the engine's UI components: Graphic, Image, RawImage, Text, Button, Slider. They
 // hold what the game sets and reads; nothing is drawn.
-using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -22,11 +21,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class Button : Behaviour
-    {
-        public UnityEvent onClick = new UnityEvent();
-        internal override void OnCloned(Component original) { onClick = new UnityEvent(); }
-    }
+    public class Button : Behaviour { }
 
     public class Slider : Behaviour
     {
