@@ -224,7 +224,7 @@ public class UI_P1vsPCModel : BaseUI
         DOTween.Kill("Role");
         DOTween.Kill("RoleMove");
 
-        animator = CurTrans.GetComponentInChildren<Animator>(true);
+        animator = CurTrans.GetComponentInChildren<Animator>();
 
         CurTrans.Find("Role").localPosition = Vector3.zero;
 

@@ -108,15 +108,16 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(transform, list, includeInactive);
+            Collect(transform, list, includeInactive, true);
             return list.ToArray();
         }
-        static void Collect<T>(Transform t, List<T> list, bool includeInactive)
+        // The object the call is made on is always searched; only inactive children are skipped.
+        static void Collect<T>(Transform t, List<T> list, bool includeInactive, bool self)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.isAsset) return;
+            if (!self && !includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.isAsset) return;
             foreach (Component c in t.gameObject.components)
                 if (c is T x && !c.destroyed) list.Add(x);
-            foreach (Transform ch in t.children) Collect(ch, list, includeInactive);
+            foreach (Transform ch in t.children) Collect(ch, list, includeInactive, false);
         }
         public T GetComponentInParent<T>()
         {

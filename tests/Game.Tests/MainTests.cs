@@ -137,7 +137,7 @@ public class MainTests
         Assert.Equal("Girl", GameMgr.p1Name);
         Assert.Contains(GameMgr.pc1Name, Fighters.Where(n => n != "Girl"));
         Assert.True(Part("UI_P1vsPCModel", "Girl/Select").activeSelf);
-        Animator model = Part("UI_P1vsPCModel", "Content/About/Girl_About/Role").GetComponent<Animator>();
+        Animator model = Part("UI_P1vsPCModel", "Content/About/Girl_About").GetComponent<Animator>();
         Assert.True(model.GetCurrentAnimatorStateInfo(0).IsName("win"));
         Assert.True(Harness.Logged("Sound: Girl_select_"));
         Harness.Press(KeyCode.Escape);   // picked: no way back
