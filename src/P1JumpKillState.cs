@@ -31,6 +31,7 @@ public class P1JumpKillState : State<P1Controller> {
 		// so whatever leaves it must restore it.
 		owner.Anim.speed = 0.3f;
 
+		owner.Ball.StopTween ();
 		// Puts the ball at the character's JumpKillBallPoint child and then freezes it with
 		// ChangeIsMove(false), so the ball rides the pose rather than its own flight.
 		owner.Ball.transform.position = owner.transform.Find ("JumpKillBallPoint").position;

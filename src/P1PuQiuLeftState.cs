@@ -80,6 +80,7 @@ public class P1PuQiuLeftState : State<P1Controller>
         owner.Ball.DisplayNormalTrailer();
 
 		owner.isChangeMoveToJieQiuState = false;
+        owner.Ball.StopTween();
     }
 
 }

@@ -66,6 +66,7 @@ public class P1PuQiuRightState : State<P1Controller>
 
         Singleton<GameMgr>.instance.InstantiateObject(effPath).transform.position = owner.Ball.transform.position;
         owner.Ball.DisplayNormalTrailer();
+        owner.Ball.StopTween();
 
     }
 

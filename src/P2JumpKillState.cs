@@ -43,6 +43,7 @@ public class P2JumpKillState : State<P2Controller>{
         // The animator runs at 0.3 speed to give a slow-motion jump; nothing shown here sets it
         // back.
         owner.Anim.speed = 0.3f;
+        owner.Ball.StopTween();
         // The ball is snapped to the JumpKillBallPoint child, so that child must exist or Find
         // returns null and this line throws.
         owner.Ball.transform.position = owner.transform.Find("JumpKillBallPoint").position;

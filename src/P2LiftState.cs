@@ -120,8 +120,7 @@ public class P2LiftState : State<P2Controller> {
     //处理左击球
     private void LeftLift() {
         PlayNormalBall();
-        // The left save, unlike the right one, does not stop the ball's tween before sending it
-        // back.
+        owner.Ball.StopTween();
         if(GameMgr.gameModel == GameModel.P1vsP2)
         {
             owner.Ball.RivalLeftJiQiu(owner.transform.position, owner.swingEnergy);

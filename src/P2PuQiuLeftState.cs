@@ -91,5 +91,6 @@ public class P2PuQiuLeftState : State<P2Controller> {
 
         owner.Ball.DisplayNormalTrailer();
         owner.isChangeMoveToJieQiuState = false;
+        owner.Ball.StopTween();
     }
 }

@@ -74,14 +74,13 @@ public class P2PuQiuRightState : State<P2Controller> {
 
         owner.Ball.DisplayNormalTrailer();
         owner.isChangeMoveToJieQiuState = false;
+        owner.Ball.StopTween();
     }
 
     //处理右击球
     private void RightPuQiu() {
         owner.UpdateP2EnergyBar();
         PlayNormalBall();
-        // Even in the two-player mode the right dive does not stop the ball's tween, which the
-        // right lift does.
         if(GameMgr.gameModel == GameModel.P1vsP2)
         {
             owner.Ball.RivalRightJiQiu(owner.transform.position, owner.swingEnergy);

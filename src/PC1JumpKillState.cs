@@ -37,6 +37,7 @@ public class PC1JumpKillState : State<PC1Controller>
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         // Animation runs at 0.3 speed for the slow-motion jump; this state never resets the speed.
         owner.Anim.speed = 0.3f;
+        owner.Ball.StopTween();
         owner.Ball.transform.position = owner.transform.Find("JumpKillBallPoint").position;
         UI_Fight.GetMe().IsDisplayEnergyBar(false);
 

@@ -131,6 +131,7 @@ public class PC1KillState : State<PC1Controller>
         // The hit effect is spawned where the ball is, before the ball's new flight starts.
         GameObject eff = Singleton<GameMgr>.instance.InstantiateObject(effNormalPath);
         eff.transform.position = owner.Ball.transform.position;
+        owner.Ball.StopTween();
         owner.Ball.RivalLeftUpJiQiu(owner.transform.position, energy);
         owner.Ball.DisplayNormalTrailer();
     }
@@ -145,6 +146,7 @@ public class PC1KillState : State<PC1Controller>
         owner.isChangeMoveToJieQiuState = false;
         GameObject eff = Singleton<GameMgr>.instance.InstantiateObject(effKillPath);
         eff.transform.position = owner.Ball.transform.position;
+        owner.Ball.StopTween();
         owner.Ball.RivalKill(owner.transform.position, energy);
         owner.Ball.DisplayKillTrailer();
     }

@@ -114,5 +114,6 @@ public class PC1PuQiuState : State<PC1Controller>
         owner.Ball.DisplayNormalTrailer();
         // Clears the chase flag so no new chase starts straight after the dive.
         owner.isChangeMoveToJieQiuState = false;
+        owner.Ball.StopTween();
     }
 }

@@ -29,6 +29,7 @@ public class PC2JumpKillState : State<PC2Controller>
         owner.isJiQIu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
         owner.Anim.speed = 0.3f;
+        owner.Ball.StopTween();
         owner.Ball.transform.position = owner.transform.Find("JumpKillBallPoint").position;
         UI_Fight.GetMe().IsDisplayEnergyBar(false);
         

@@ -99,6 +99,7 @@ public class PC2KillState : State<PC2Controller>
         owner.isChangeMoveToJieQiuState = false;
 
         Singleton<GameMgr>.instance.InstantiateObject(effNormalPath).transform.position = owner.Ball.transform.position;
+        owner.Ball.StopTween();
         owner.Ball.RivalLeftUpJiQiu(owner.transform.position, energy);
         owner.Ball.DisplayNormalTrailer();
     }
@@ -111,6 +112,7 @@ public class PC2KillState : State<PC2Controller>
         owner.isChangeMoveToJieQiuState = false;
 
         Singleton<GameMgr>.instance.InstantiateObject(effKillPath).transform.position = owner.Ball.transform.position;
+        owner.Ball.StopTween();
         owner.Ball.RivalKill(owner.transform.position, energy);
         owner.Ball.DisplayKillTrailer();
     }

@@ -84,5 +84,6 @@ public class PC2PuQiuState : State<PC2Controller>
         owner.Ball.DisplayNormalTrailer();
 
         owner.isChangeMoveToJieQiuState = false;
+        owner.Ball.StopTween();
     }
 }

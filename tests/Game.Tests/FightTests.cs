@@ -275,6 +275,23 @@ public class FightTests
     }
 
     [Fact]
+    public void AReturnMadeWhileASkillShotRunsTakesTheBallOver()
+    {
+        StartMatch(GameModel.P1vsPC, GamepadType.PC);
+        Harness.Run(1.3f);
+        Harness.Press(KeyCode.Return);
+        Harness.Run(0.3f);
+        Ball.PlayerJumpKill(SkillType.Girl);
+        Harness.Run(0.2f);
+        Gm.PC1.GetComponent<PC1Controller>().StateMachine.ChangeState(PC1JumpKillState.Instance);
+        Harness.Run(0.5f);
+        Assert.Equal(Gm.PC1.Find("JumpKillBallPoint").position, Ball.transform.position);
+        Harness.Run(5);
+        Assert.Equal(0, Gm.PlayerScore);
+        Assert.Equal(1, Gm.RivalScore);   // the computer's shot lands on the player's side
+    }
+
+    [Fact]
     public void HitsFillTheEnergyBarAndAFullBarIsSpentOnAJumpKill()
     {
         StartMatch(GameModel.P1vsPC, GamepadType.PC);
