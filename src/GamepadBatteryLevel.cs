@@ -65,11 +65,11 @@ public class GamepadBatteryLevel:Singleton< GamepadBatteryLevel>
             m_time = 0;
             ShouBingSDK.getbattery();
             // Levels are checked two seconds after the request, giving the SDK time to update
-            // them.
+            // them. While the left hint is up, the right one waits for a later check.
             DOVirtual.DelayedCall(2f, () =>
             {
                 DisplayLeftGamepadBatteryLevel();
-                DisplayRightGamepadBatteryLevelHint();
+                if (UI_BatteryLevel.GetMe() == null) DisplayRightGamepadBatteryLevelHint();
             });
         }
     }

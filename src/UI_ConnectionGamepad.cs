@@ -37,14 +37,14 @@ public class UI_ConnectionGamepad : BaseUI
     }
 	private void Update()
 	{
-        // Until connected, every frame calls GamepadLianJie, so Success runs on the first frame
-        // even without the LianJieAndroid.yes event.
+        // Until connected, every frame asks the SDK, so a gamepad that connected before the
+        // screen opened counts without the LianJieAndroid.yes event.
         if (isConnection) { return; }
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             UI_QuitGame.ShowOrHide(true);
         }
-        GamepadLianJie();
+        if (ShouBingSDK.Ins.canlianjie()) GamepadLianJie();
 	}
 	private void RegisterDelegate()
 	{

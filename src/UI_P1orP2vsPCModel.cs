@@ -448,8 +448,8 @@ public class UI_P1orP2vsPCModel : BaseUI
         tempRole.gameObject.SetActive(true);
         tempRole.DOMove(tempRole.position + new Vector3(-50, 0, 0), 0.5f).From().OnComplete(() =>
         {
- 
-            Play1ShowAnimation(tempRole.GetComponent<Animator>());
+            // A fighter confirmed before it lands keeps its win pose.
+            if (!isP1Select) Play1ShowAnimation(tempRole.GetComponent<Animator>());
         }).SetId("P1");
         if (lastP1Role != null)
         {
@@ -522,7 +522,7 @@ public class UI_P1orP2vsPCModel : BaseUI
         tempRole.gameObject.SetActive(true);
         tempRole.DOMove(tempRole.position + new Vector3(50, 0, 0), 0.5f).From().OnComplete(() =>
         {
-            Play2ShowAnimation(tempRole.GetComponent<Animator>());
+            if (!isP2Select) Play2ShowAnimation(tempRole.GetComponent<Animator>());
         }).SetId("P2");
         if (lastP2RoleSelect != null)
         {
@@ -565,7 +565,8 @@ public class UI_P1orP2vsPCModel : BaseUI
         isP2Select = true;
         DOTween.Kill("Role2", false);
         int num = Random.Range(0, 3);
-        string clipName = GameMgr.p1Name + "_select_" + num;
+        string clipName = GameMgr.p2Name + "_select_" + num;
+        musicMgr.getMe().PlaySound(clipName, SceneType.commen, 1);
         lastP2Role.GetComponent<Animator>().SetBool("isWin", true);
         lastP2RoleSelect.transform.Find("Select").gameObject.SetActive(true);
   
@@ -590,6 +591,7 @@ public class UI_P1orP2vsPCModel : BaseUI
     {
         yield return new WaitForSeconds(t);
         keyMgr.instance.ChangeGameMode(GameModel.P1orP2vsPC);
+        DeleteDelegate();
         ShowOrHide(false);
         UI_Loading.ShowOrHide(true, 2);
 

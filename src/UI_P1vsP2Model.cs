@@ -389,7 +389,8 @@ public class UI_P1vsP2Model : BaseUI
         tempRole.gameObject.SetActive(true);
         tempRole.DOMove(tempRole.position + new Vector3(-50, 0, 0), 0.5f).From().SetId("P1").OnComplete(() =>
         {
-            Play1ShowAnimation(tempRole.GetComponent<Animator>());
+            // A fighter confirmed before it lands keeps its win pose.
+            if (!isP1Select) Play1ShowAnimation(tempRole.GetComponent<Animator>());
         });
 
         if (lastP1RoleSelect != null)
@@ -460,7 +461,7 @@ public class UI_P1vsP2Model : BaseUI
         tempRole.gameObject.SetActive(true);
         tempRole.DOMove(tempRole.position + new Vector3(50, 0, 0), 0.5f).From().SetId("P2").OnComplete(() =>
         {
-            Play2ShowAnimation(tempRole.GetComponent<Animator>());
+            if (!isP2Select) Play2ShowAnimation(tempRole.GetComponent<Animator>());
         });
 
         if (lastP2RoleSelect != null)
@@ -539,6 +540,7 @@ public class UI_P1vsP2Model : BaseUI
     {
         yield return new WaitForSeconds(t);
         Singleton<keyMgr>.instance.ChangeGameMode(GameModel.P1vsP2); ;
+        DeleteDelegate();
         ShowOrHide(false);
         UI_Loading.ShowOrHide(true, 2);
     }

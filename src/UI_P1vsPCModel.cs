@@ -231,10 +231,11 @@ public class UI_P1vsPCModel : BaseUI
         CurTrans.Find("Image").localPosition = Vector3.zero + new Vector3(-320, -250, -250);
         CurTrans.gameObject.SetActive(true);
         // From(true) treats the offset as relative, so the model starts 20 units to the right and
-        // slides back to its local origin in 0.3 s. The show animation begins only after it lands.
+        // slides back to its local origin in 0.3 s. The show animation begins only after it lands,
+        // and not on a fighter already confirmed.
         CurTrans.Find("Role").DOMove(new Vector3(20, 0, 0), 0.3f).From(true).SetId("RoleMove").OnComplete(() =>
              {
-                 PlayShowAnimation(animator);
+                 if (!isSelectRole) PlayShowAnimation(animator);
              });
 
         CurTrans.Find("Image").DOMove(new Vector3(20, 0, 0), 0.5f).From(true);

@@ -130,7 +130,7 @@ public class UI_wait1 : BaseUI
 
     void Update()
     {
-        // Once isOk is set the timer stops for good, so GoOn is activated only once.
+        // Once isOk is set the timer stops for good, so the prompt is activated only once.
         if (isOk)
             return;
         jishitime += Time.deltaTime;
@@ -139,7 +139,7 @@ public class UI_wait1 : BaseUI
         if(jishitime > 1)
         {
             isOk = true;
-            transform.Find("GoOn").gameObject.SetActive(true);
+            transform.Find(keyMgr.instance.gamepadType == GamepadType.PC ? "GoOn_RC" : "GoOn").gameObject.SetActive(true);
             jishitime = 0;
         }
     }

@@ -162,7 +162,7 @@ public class UI_wait2 : BaseUI
         if (jishitime > 1)
         {
             isOk = true;
-            transform.Find("GoOn").gameObject.SetActive(true);
+            transform.Find(keyMgr.instance.gamepadType == GamepadType.PC ? "GoOn_RC" : "GoOn").gameObject.SetActive(true);
             jishitime = 0;
         }
     }

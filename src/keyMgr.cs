@@ -465,9 +465,9 @@ class keyMgr : Singleton<keyMgr>
     /// <param name="y"></param>
     public void ClickRockingBar(int deviceId, int x, int y)
     {
-        // The branches run in order, with the x tests before the y tests, and a direction still
-        // cooling down falls through to the next test. Example: device 2 at (50, 30) with
-        // isLeftLeft already true skips left and right, then fires up because y <= 60. The left
+        // The branches run in order, with the x tests before the y tests. A stick at an x edge
+        // moves only sideways, so a diagonal push cools down as one direction. Example: device 2
+        // at (50, 30) with isLeftLeft already true does nothing until the cooldown ends. The left
         // stick uses 60 and 200 as edges, the right stick 0 and 200.
         if (deviceId == 2 && x <= 60 && !isLeftLeft)
         {
@@ -491,7 +491,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftRight = true;
             leftGamepadRightKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && y <= 60 && !isLeftUp)
+        else if (deviceId == 2 && y <= 60 && !isLeftUp && x > 60 && x < 200)
         {
             logMgr.log("左手上移动");
             ResetLeftLastMoveTimeCD();
@@ -500,7 +500,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftUp = true;
             leftGamepadUpKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && y >= 200 && !isLeftDown)
+        else if (deviceId == 2 && y >= 200 && !isLeftDown && x > 60 && x < 200)
         {
             logMgr.log("左手下移动");
             ResetLeftLastMoveTimeCD();
@@ -528,7 +528,7 @@ class keyMgr : Singleton<keyMgr>
             isRightRight = true;
             rightGamepadRightAction?.Invoke();
         }
-        else if (deviceId == 1 && y <= 0 && !isRightUp)
+        else if (deviceId == 1 && y <= 0 && !isRightUp && x > 0 && x < 200)
         {
             logMgr.log("右手上移动");
             ResetRightLastMoveTimeCD();
@@ -537,7 +537,7 @@ class keyMgr : Singleton<keyMgr>
             isRightUp = true;
             rightGamepadUpAction?.Invoke();
         }
-        else if (deviceId == 1 && y >= 200 && !isRightDown)
+        else if (deviceId == 1 && y >= 200 && !isRightDown && x > 0 && x < 200)
         {
             logMgr.log("右手下移动");
             ResetRightLastMoveTimeCD();

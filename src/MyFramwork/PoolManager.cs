@@ -1,7 +1,7 @@
 /*
  * Recycles GameObjects per resource name. PushPool deactivates an object and stores it under that
- * name. GetObj hands back the oldest stored object, or it instantiates a fresh copy from Resources
- * when none is stored.
+ * name. GetObj hands back the oldest stored object that still exists, or it instantiates a fresh
+ * copy from Resources when none is stored.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +15,9 @@ namespace MyFramwork
         public GameObject GetObj(string name)
         {
             GameObject gameObject = null;
+            // Objects destroyed with an earlier scene compare equal to null; they are dropped, not
+            // handed back.
+            if (poolDic.TryGetValue(name, out List<GameObject> stored)) stored.RemoveAll(o => o == null);
             if(poolDic.TryGetValue(name,out List<GameObject> list) && list.Count > 0)
             {
                 gameObject = list[0];

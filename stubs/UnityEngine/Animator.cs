@@ -28,6 +28,11 @@ namespace UnityEngine
         internal AnimationClip Copy() => new AnimationClip { name = name, length = length, condition = condition, eventList = eventList.ToList() };
     }
 
+    public class AnimatorControllerParameter
+    {
+        public string name;
+    }
+
     public class RuntimeAnimatorController : Object
     {
         internal AnimationClip[] clips = new AnimationClip[0];
@@ -48,7 +53,7 @@ namespace UnityEngine
         public float speed = 1f;
         /// <summary>The clip played when the animator is enabled (set by listings: Animator.default=name).</summary>
         internal string @default;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
         AnimationClip current;
         float time;
 
@@ -77,6 +82,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The parameters the clips' conditions name.</summary>
+        public AnimatorControllerParameter[] parameters => runtimeAnimatorController.clips.Where(c => c.condition != null)
+            .Select(c => c.condition.Split('=')[0]).Distinct().Select(n => new AnimatorControllerParameter { name = n }).ToArray();
+
         AnimationClip Clip(string name) => runtimeAnimatorController.clips.FirstOrDefault(c => c.name == name);
         public bool HasState(int layer, int hash) => runtimeAnimatorController.clips.Any(c => StringToHash(c.name) == hash);
 
@@ -90,15 +99,15 @@ namespace UnityEngine
             time = normalizedTime * c.length;
         }
 
-        public void SetTrigger(string name) { parameters[name] = true; Check(name, true); }
+        public void SetTrigger(string name) { values[name] = true; Check(name, true); }
         public void SetBool(string name, bool v) => Set(name, v);
         public void SetInteger(string name, int v) => Set(name, v);
         public void SetFloat(string name, float v) => Set(name, v);
 
         void Set(string name, object v)
         {
-            bool changed = !parameters.TryGetValue(name, out object old) || !old.Equals(v);
-            parameters[name] = v;
+            bool changed = !values.TryGetValue(name, out object old) || !old.Equals(v);
+            values[name] = v;
             Check(name, changed);
         }
 
@@ -111,12 +120,12 @@ namespace UnityEngine
                 if (c.condition == null) continue;
                 string[] p = c.condition.Split('=');
                 if (p[0] != name) continue;
-                object v = parameters[name];
+                object v = values[name];
                 bool met = p.Length == 1 ? v is bool t && t
                     : v is bool b ? b == (p[1] == "true" || p[1] == "1")
                     : Convert.ToSingle(v, CultureInfo.InvariantCulture) == float.Parse(p[1], CultureInfo.InvariantCulture);
                 if (!met || (!changed && current == c)) continue;
-                if (p.Length == 1) parameters.Remove(name);
+                if (p.Length == 1) values.Remove(name);
                 Play(c.name);
                 return;
             }
@@ -126,7 +135,7 @@ namespace UnityEngine
         {
             current = null;
             time = 0;
-            parameters.Clear();
+            values.Clear();
             OnEnabled();
         }
 

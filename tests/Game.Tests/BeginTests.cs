@@ -151,6 +151,8 @@ public class BeginTests
         Pad.SetConnected(false);
         Harness.Run(2.1f);
         Assert.Equal(0f, Fill("UI_ConnectionGamepad", "BG/LeftGamepad/Success"));
+        Harness.Run(0.5f);
+        Assert.True(Shown("UI_ConnectionGamepad", "BG/UNconnect"));   // until the gamepad is back
         Pad.SetConnected(true);
         PadKey(2, 126);
         PadKey(1, 127);
@@ -297,6 +299,8 @@ public class BeginTests
         Harness.Run(0.25f);
         Stick(2, 0, 130);
         Assert.Equal("RemoteControl", Cursor("UI_SelectGameModel"));
+        Stick(2, 30, 30);                       // a diagonal push cools down as its sideways move
+        Assert.Equal(0, Count("左手上移动"));
     }
 
     [Fact]

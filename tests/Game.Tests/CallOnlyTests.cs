@@ -300,6 +300,10 @@ public class CallOnlyTests
         Assert.NotNull(fresh.GetComponent<UI_ShowTip>());
         pool.PushPool(fresh.name, fresh);    // the name leads back to the same list
         Assert.Same(fresh, pool.GetObj("UI/UI_ShowTip"));
+        pool.PushPool(fresh.name, fresh);
+        SceneManager.LoadScene("Begin");     // destroys the stored object
+        Harness.Run(0.05f);
+        Assert.True(pool.GetObj("UI/UI_ShowTip") != null);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ public class FightScreenTests
         Harness.Press(KeyCode.Return);
         Assert.NotNull(Open("UI_wait1"));
         Harness.Run(0.5f);
-        Assert.True(Shown(w, "GoOn"));
+        Assert.True(Shown(w, "GoOn_RC") && !Shown(w, "GoOn"));   // the remote's prompt alone
         Assert.Equal(678f, w.Find("Img_AvatarL").position.x, 1);
         Harness.Press(KeyCode.Return);
         Assert.Null(Open("UI_wait1"));

@@ -251,6 +251,7 @@ public class MainTests
         Stick(Right, Mid, Hi);
         GameMgr.pc1Name = GameMgr.pc2Name = null;
         PadKey(Right, A);
+        Assert.True(Harness.Logged("Sound: Sister_select_"));
         Assert.Null(GameMgr.pc1Name);   // drawn once both have picked
         PadKey(Left, A);
         Assert.Equal(("Lad", "Sister"), (GameMgr.p1Name, GameMgr.p2Name));

@@ -55,5 +55,15 @@ public class UiFrameworkTests
         Assert.Equal(1, runs);
         anim.Play("nosuchstate", () => runs++);
         Assert.True(Harness.Logged("没有：nosuchstateState"));
+        anim.SetTrigger("jumpKill", () => runs++);    // a parameter: its clip is named jumpkill
+        Harness.Run(1.3f);
+        Assert.Equal(2, runs);
+        GameObject select = Object.Instantiate(Resources.Load<GameObject>("UI/UI_P1vsPCModel"));
+        select.GetComponent<UI_P1vsPCModel>().enabled = false;   // the panel alone, no show moves
+        Animator panel = select.transform.Find("Content/About/Lad_About").GetComponent<Animator>();
+        panel.gameObject.SetActive(true);
+        panel.SetBool("isWin", true, () => runs++);
+        Harness.Run(1.6f);
+        Assert.Equal(3, runs);
     }
 }

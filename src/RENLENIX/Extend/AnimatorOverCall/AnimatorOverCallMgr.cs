@@ -29,28 +29,27 @@ namespace RENLENIX.Extend.AnimatorOverCall
         }
         public static void SetTrigger(this Animator animator, string name, System.Action action, int layout = 0)
         {
-            // The check looks for a state whose name equals the trigger parameter, so the trigger
-            // is set only when such a state exists on the layer.
-            if (animator.HasState(layout, Animator.StringToHash(name)))
+            // The trigger is set only when the animator has a parameter of that name.
+            if (Array.Exists(animator.parameters, p => p.name == name))
             {
                 animator.SetTrigger(name);
                 AnimatorOverCallMgr.I.AddListener(animator, action);
             }
             else
             {
-                Debug.LogError("没有：" + name + "State");
+                Debug.LogError("没有：" + name + "Parameter");
             }
         }
         public static void SetBool(this Animator animator,string name, bool isOn, System.Action action,int layout = 0)
         {
-            if (animator.HasState(layout, Animator.StringToHash(name)))
+            if (Array.Exists(animator.parameters, p => p.name == name))
             {
                 animator.SetBool(name, isOn);
                 AnimatorOverCallMgr.I.AddListener(animator, action);
             }
             else
             {
-                Debug.LogError("没有：" + name + "State");
+                Debug.LogError("没有：" + name + "Parameter");
             }
         }
         public static void AddOverCall(this Animator animater,Action<int,int> action)
