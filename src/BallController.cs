@@ -578,10 +578,10 @@ public class BallController : MonoBehaviour
                 z = -(Mathf.Abs(energy * GameMgr.RivalLeftFaQiuPoint.z * k) + 3);
             }
 
-            // Here the sideways energy is capped at ballFrontMaxEnergy.
-            if (energy > DataMgr.GetMe().GetBallConf().ballFrontMaxEnergy)
+            // As for the player, the sideways energy has its own cap, ballLeftOrRightChuJieEnergy.
+            if (energy > DataMgr.GetMe().GetBallConf().ballLeftOrRightChuJieEnergy)
             {
-                energy = DataMgr.GetMe().GetBallConf().ballFrontMaxEnergy;
+                energy = DataMgr.GetMe().GetBallConf().ballLeftOrRightChuJieEnergy;
             }
             // Left rival serves push x negative and right ones positive, the reverse of the
             // player.
@@ -598,9 +598,9 @@ public class BallController : MonoBehaviour
                 z = -(Mathf.Abs(energy * GameMgr.RivalRightFaQiuPoint.z * k) + 3);
             }
 
-            if (energy > DataMgr.GetMe().GetBallConf().ballFrontMaxEnergy)
+            if (energy > DataMgr.GetMe().GetBallConf().ballLeftOrRightChuJieEnergy)
             {
-                energy = DataMgr.GetMe().GetBallConf().ballFrontMaxEnergy;
+                energy = DataMgr.GetMe().GetBallConf().ballLeftOrRightChuJieEnergy;
             }
             x = energy * xK - GameMgr.RivalRightFaQiuPoint.x;
         }
@@ -807,7 +807,7 @@ public class BallController : MonoBehaviour
         _rb.useGravity = false;
         ballSpeed = jumpKillBallSpeed;
         curServer = CurServerType.rival;
-        Singleton<musicMgr>.getMe().PlaySound("playerJiQiu", SceneType.fight, 0.5f);
+        Singleton<musicMgr>.getMe().PlaySound("rivalJiQiu", SceneType.fight, 0.5f);
         isJumpSkill = true;
 
         CalculateFlightTime();

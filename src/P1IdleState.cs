@@ -24,8 +24,8 @@ public class P1IdleState : State<P1Controller>
 
     public override void Execute()
     {
-        // Nothing happens while the ball is not moving.
-        if (!owner.Ball.IsMove)
+        // Nothing but a pending move happens while the ball is not moving.
+        if (!owner.Ball.IsMove && !owner.isChangeMoveState)
         {
             return;
         }

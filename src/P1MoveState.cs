@@ -50,7 +50,7 @@ public class P1MoveState : State<P1Controller>
 			owner.transform.LookAt (target);
 			PlayRun ();
 		} else {
-			owner.transform.LookAt (Vector3.forward);
+			owner.transform.LookAt (owner.transform.position + Vector3.forward);
 			owner.PlayMove (owner.transform.position, target);
 		}
     }

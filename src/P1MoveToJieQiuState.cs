@@ -62,7 +62,7 @@ public class P1MoveToJieQiuState : State<P1Controller>
 			owner.transform.LookAt (target);
 			PlayRun ();
 		} else {
-			owner.transform.LookAt (Vector3.forward);
+			owner.transform.LookAt (owner.transform.position + Vector3.forward);
 			owner.PlayMove (owner.transform.position, target);
 		}
     }

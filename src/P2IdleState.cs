@@ -35,9 +35,9 @@ public class P2IdleState : State<P2Controller> {
     }
 
     public override void Execute() {
-        // Nothing is decided while the ball is at rest, so a served or dead ball never pulls P2
-        // off its spot.
-        if (!owner.Ball.IsMove)
+        // Nothing but a pending return to the rest spot is decided while the ball is at rest, so
+        // a served or dead ball never pulls P2 off its spot.
+        if (!owner.Ball.IsMove && !owner.isChangeMoveState)
         {
             return;
         }

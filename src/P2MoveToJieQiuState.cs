@@ -45,11 +45,11 @@ public class P2MoveToJieQiuState : State<P2Controller> {
         {
             if (GameMgr.gameModel == GameModel.P1vsP2)
             {
-                owner.transform.LookAt(-Vector3.forward);
+                owner.transform.LookAt(owner.transform.position - Vector3.forward);
             }
             else if(GameMgr.gameModel == GameModel.P1orP2vsPC)
             {
-                owner.transform.LookAt(Vector3.forward);
+                owner.transform.LookAt(owner.transform.position + Vector3.forward);
             }
             
             owner.PlayMove(owner.transform.position, target);

@@ -33,6 +33,7 @@ public class P2ReadyFaQiuState : State<P2Controller> {
         isPlayMusic = false;
 
         autoFaQiuTime = 0;
+        ShowTipTime = 0;
 
         if (GameMgr.gameModel == GameModel.P1vsP2)
         {
@@ -56,8 +57,7 @@ public class P2ReadyFaQiuState : State<P2Controller> {
     private Transform p2FaQiuHint;
     private bool isPlayMusic;
     /// <summary>
-    /// ShowTipTime is never reset in Enter, so time left from an earlier serve counts toward the
-    /// next tip.
+    /// Reset in Enter, so each serve counts its own five seconds toward the tip.
     /// </summary>
     float ShowTipTime = 0;
 

@@ -44,10 +44,11 @@ public class PC1IdleState : State<PC1Controller>
     /// </summary>
     public override void Execute()
     {
-        // While the ball is stopped (between rallies or during a jump smash) no flag is read, so
-        // pending flags wait until the ball moves again.
+        // While the ball is stopped (between rallies or during a jump smash) only a pending move is
+        // read; the other flags wait until the ball moves again.
         if (owner.Ball.IsMove == false)
         {
+            if (owner.isChangeMoveState) owner.StateMachine.ChangeState(PC1MoveState.Instance);
             return;
         }
         //当拉起Ball

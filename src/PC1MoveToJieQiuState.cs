@@ -60,7 +60,7 @@ public class PC1MoveToJieQiuState : State<PC1Controller>
                     PlayRun();
                     return;
                 }
-        owner.transform.LookAt(-Vector3.forward);
+        owner.transform.LookAt(owner.transform.position - Vector3.forward);
         owner.PlayMove(owner.transform.position, target);
 
     }

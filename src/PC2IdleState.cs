@@ -29,10 +29,11 @@ public class PC2IdleState : State<PC2Controller>
 
     public override void Execute()
     {
-        // Nothing is decided while the ball is not in flight, so flags set earlier wait here until
-        // it moves again.
+        // Only a pending move is decided while the ball is not in flight; the other flags wait
+        // here until it moves again.
         if (!owner.Ball.IsMove)
         {
+            if (owner.isChangeMoveState) owner.StateMachine.ChangeState(PC2MoveState.Instance);
             return;
         }
 

@@ -35,7 +35,7 @@ public class PC2MoveState : State<PC2Controller>
         }
         else
         {
-            owner.transform.LookAt(-Vector3.forward);
+            owner.transform.LookAt(owner.transform.position - Vector3.forward);
             owner.PlayMove(owner.transform.position, target);
         }
     }

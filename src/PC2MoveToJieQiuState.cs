@@ -47,7 +47,7 @@ public class PC2MoveToJieQiuState : State<PC2Controller>
         }
         else
         {
-            owner.transform.LookAt(-Vector3.forward);
+            owner.transform.LookAt(owner.transform.position - Vector3.forward);
             owner.PlayMove(owner.transform.position, target);
         }
     }

@@ -38,8 +38,8 @@ public class RandomMgr
     public bool IsCanJiQiu()
     {
         // The integer Random.Range excludes 100, so the roll is 0 to 99; a threshold of 30 passes
-        // on 0 to 30, which is 31 of 100 rolls.
-        if (Random.Range(0, 100) <= DataMgr.GetMe().GetBallConf().AIJiQiuRandom)
+        // on 0 to 29, which is 30 of 100 rolls.
+        if (Random.Range(0, 100) < DataMgr.GetMe().GetBallConf().AIJiQiuRandom)
         {
             return true;
         }
@@ -53,7 +53,7 @@ public class RandomMgr
     /// <returns></returns>
     public bool IsCanJieJumpKill()
     {
-        if (Random.Range(0, 100) <= DataMgr.GetMe().GetBallConf().AIJumpKillJiQiuRandom)
+        if (Random.Range(0, 100) < DataMgr.GetMe().GetBallConf().AIJumpKillJiQiuRandom)
         {
             return true;
         }
@@ -67,7 +67,7 @@ public class RandomMgr
     /// <returns></returns>
     public bool IsCanJumpKillJiQiu()
     {
-        if (Random.Range(0, 100) <= DataMgr.GetMe().GetBallConf().AIJumpKillJiQiuRandom)
+        if (Random.Range(0, 100) < DataMgr.GetMe().GetBallConf().AIJumpKillJiQiuRandom)
         {
             return true;
         }

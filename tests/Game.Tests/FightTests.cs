@@ -292,6 +292,19 @@ public class FightTests
     }
 
     [Fact]
+    public void APendingReturnToTheRestSpotRunsWhileTheBallIsAtRest()
+    {
+        StartMatch(GameModel.P1vsP2, GamepadType.Kinect);
+        P2Controller p2 = Gm.P2.GetComponent<P2Controller>();
+        float before = Vector3.Distance(Gm.P2.position, GameMgr.RivalIdlePoint);
+        Assert.False(Ball.IsMove);
+        p2.isChangeMoveState = true;
+        p2.StateMachine.ChangeState(P2IdleState.Instance);
+        Harness.Run(0.3f);
+        Assert.True(Vector3.Distance(Gm.P2.position, GameMgr.RivalIdlePoint) < before - 1);
+    }
+
+    [Fact]
     public void HitsFillTheEnergyBarAndAFullBarIsSpentOnAJumpKill()
     {
         StartMatch(GameModel.P1vsPC, GamepadType.PC);
