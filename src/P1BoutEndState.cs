@@ -24,12 +24,12 @@ public class P1BoutEndState : State<P1Controller>
     public override void Enter()
     {
         owner.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-        string text = "";
+        string clipName = "";
         if (GameMgr.currBoutWin == CurrBoutWin.player)
         {
             playAnim = "isWin";
             Singleton<GameMgr>.instance.AddPlayerScore();
-            text = owner.name + "shengli";
+            clipName = owner.name + "shengli";
         }
         else if (GameMgr.currBoutWin == CurrBoutWin.rival)
         {
@@ -37,10 +37,10 @@ public class P1BoutEndState : State<P1Controller>
             // In P1vsP2 a loss leaves the sound name empty, so PlaySound is given an empty name.
             if (GameMgr.gameModel != GameModel.P1vsP2)
             {
-                text = owner.name + "shibai";
+                clipName = owner.name + "shibai";
             }
         }
-        Singleton<musicMgr>.getMe().PlaySound(text, SceneType.fight);
+        Singleton<musicMgr>.getMe().PlaySound(clipName, SceneType.fight);
         owner.Anim.SetBool(playAnim, true);
     }
 

@@ -68,9 +68,9 @@ public class P1IdleState : State<P1Controller>
         {
             return;
         }
-        float num = owner.Ball.transform.position.z - owner.transform.position.z;
-        float num2 = owner.Ball.transform.position.x - owner.transform.position.x;
-        if (Mathf.Abs(num) > DataMgr.GetMe().GetBallConf().jiQiuDistance || Mathf.Abs(num2) > DataMgr.GetMe().GetBallConf().jiQiuDistance)
+        float z = owner.Ball.transform.position.z - owner.transform.position.z;
+        float x = owner.Ball.transform.position.x - owner.transform.position.x;
+        if (Mathf.Abs(z) > DataMgr.GetMe().GetBallConf().jiQiuDistance || Mathf.Abs(x) > DataMgr.GetMe().GetBallConf().jiQiuDistance)
         {
             return;
         }

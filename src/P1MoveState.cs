@@ -24,9 +24,9 @@ public class P1MoveState : State<P1Controller>
     }
 
     public override void Enter(){
-		// Random.Range with ints excludes the max, so a is 0 to 3 and plays Step0 through Step3.
-		int a = Random.Range (0, 4);
-		string clipName = "Step" + a.ToString ();
+		// Random.Range with ints excludes the max, so stepIndex is 0 to 3 and plays Step0 through Step3.
+		int stepIndex = Random.Range (0, 4);
+		string clipName = "Step" + stepIndex.ToString ();
 		musicMgr.getMe ()
 			.PlaySound (clipName, SceneType.fight, 1.0f);
 

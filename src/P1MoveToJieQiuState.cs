@@ -30,8 +30,8 @@ public class P1MoveToJieQiuState : State<P1Controller>
 
     public override void Enter(){
 		// clipName is built but never played in this state.
-		int a = Random.Range (0, 4);
-		string clipName = "Step" + a.ToString ();
+		int stepIndex = Random.Range (0, 4);
+		string clipName = "Step" + stepIndex.ToString ();
         target = owner.Ball.Placement;
         roleSpeed = DataMgr.GetMe().GetBallConf().roleSpeed;
 
