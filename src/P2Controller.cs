@@ -208,7 +208,7 @@ public class P2Controller : MonoBehaviour
         float distance = Ball.transform.position.z - this.transform.position.z;
         // Height of the ball above this character; divided by jiQiuDistance it scales the hint
         // circle, so a ball 1 unit up with a reach of 2 gives a size of 0.5.
-        float hijustValue = Ball.transform.position.y - this.transform.position.y;
+        float yOffsetValue = Ball.transform.position.y - this.transform.position.y;
         // The hint is shown only for a ball in flight and no higher than 2 units; a held or high
         // ball leaves the hint as it is.
         if (!this.ball.IsMove || this.ball.transform.position.y > 2f)
@@ -229,7 +229,7 @@ public class P2Controller : MonoBehaviour
             {
 
                 UI_Fight.GetMe().DisplayJiQiuHint(RoleType.p2);
-                UI_Fight.GetMe().updateCircleSize(hijustValue / DataMgr.GetMe().GetBallConf().jiQiuDistance);
+                UI_Fight.GetMe().updateCircleSize(yOffsetValue / DataMgr.GetMe().GetBallConf().jiQiuDistance);
             }
            
         }
@@ -245,7 +245,7 @@ public class P2Controller : MonoBehaviour
             {
 
                 UI_Fight.GetMe().DisplayJiQiuHint(RoleType.p2);
-                UI_Fight.GetMe().updateCircleSize(hijustValue / DataMgr.GetMe().GetBallConf().jiQiuDistance);
+                UI_Fight.GetMe().updateCircleSize(yOffsetValue / DataMgr.GetMe().GetBallConf().jiQiuDistance);
             }
         }
 
