@@ -538,51 +538,51 @@ public class P2Controller : MonoBehaviour
             }
             if (clips[i].name.Equals("leftlift"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.47f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.47f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
             if (clips[i].name.Equals("rightlift"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.35f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.35f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
             if (clips[i].name.Equals("leftkill"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.57f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.57f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
             if (clips[i].name.Equals("rightkill"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.32f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.32f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
             if (clips[i].name.Equals("leftpuqiu"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.95f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.95f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
             if (clips[i].name.Equals("rightpuqiu"))
             {
-                AnimationEvent jumpKillEvent = new AnimationEvent();
-                jumpKillEvent.functionName = "ComeInIdle";
-                jumpKillEvent.time = 0.95f;
+                AnimationEvent comeInIdleEvent = new AnimationEvent();
+                comeInIdleEvent.functionName = "ComeInIdle";
+                comeInIdleEvent.time = 0.95f;
 
-                clips[i].AddEvent(jumpKillEvent);
+                clips[i].AddEvent(comeInIdleEvent);
             }
 
         }
