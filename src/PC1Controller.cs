@@ -144,11 +144,11 @@ public class PC1Controller : MonoBehaviour
         }
     }
     //改变isOn值
-    void ChangeIson(float flag)
+    void ChangeIson(float value)
     {
         foreach (var item in materials)
         {
-            item.SetFloat("isOn", flag);
+            item.SetFloat("isOn", value);
         }
     }
 

@@ -170,11 +170,11 @@ public class PC2Controller : MonoBehaviour {
     /// <summary>
     /// Writes the isOn shader float: 1 while the jump glow runs and 0 after it ends.
     /// </summary>
-    private void ChangeIson(float flag)
+    private void ChangeIson(float value)
     {
         foreach (var mat in materials)
         {
-            mat.SetFloat("isOn", flag);
+            mat.SetFloat("isOn", value);
         }
     }
 
@@ -474,15 +474,15 @@ public class PC2Controller : MonoBehaviour {
     {
         // Random.Range with float arguments can return either bound. Standing at positive x serves
         // toward leftFaQiu; x of zero or less serves RightFaQiu.
-        float Energy = Random.Range(DataMgr.GetMe().GetBallConf().AIJiQiuMinEnergy, DataMgr.GetMe().GetBallConf().AIJiQiuMaxEnergy);
-        logMgr.log("电脑发球能量:" + Energy);
+        float energy = Random.Range(DataMgr.GetMe().GetBallConf().AIJiQiuMinEnergy, DataMgr.GetMe().GetBallConf().AIJiQiuMaxEnergy);
+        logMgr.log("电脑发球能量:" + energy);
         if (transform.position.x > 0)
         {
-            Ball.RivalFaQiu(FaQiuOrientation.leftFaQiu, Energy);
+            Ball.RivalFaQiu(FaQiuOrientation.leftFaQiu, energy);
         }
         else
         {
-            Ball.RivalFaQiu(FaQiuOrientation.RightFaQiu, Energy);
+            Ball.RivalFaQiu(FaQiuOrientation.RightFaQiu, energy);
         }
         // After the serve, the normal trail is shown, isChangeMoveState is raised and the camera
         // switches to its serve view.
