@@ -63,9 +63,9 @@ public class PC1LiftState : State<PC1Controller>
     {
         float z = owner.transform.position.z - owner.Ball.transform.position.z;
         float x = owner.transform.position.x - owner.Ball.transform.position.x;
-        bool isRightOrLeft = RandomMgr.Instance.GetJiQiuOrientation(owner.transform);
+        bool isLeftRandom = RandomMgr.Instance.GetJiQiuOrientation(owner.transform);
         // The else-if on false is the else branch, since the bool is either true or false.
-        if (isRightOrLeft == true)
+        if (isLeftRandom == true)
         {
             liftName = "leftLift";
             owner.Anim.SetTrigger(liftName);
@@ -87,7 +87,7 @@ public class PC1LiftState : State<PC1Controller>
                 return;
             }
         }
-        else if (isRightOrLeft == false)
+        else if (isLeftRandom == false)
         {
             liftName = "rightLift";
             owner.Anim.SetTrigger(liftName);
