@@ -892,8 +892,7 @@ public class BallController : MonoBehaviour
         Vector3 veloc = startVeloc;
         veloc = veloc / (1 + drag * time);
         //重力
-        float Force1 = g * (0.5f * time);
-        veloc.y += Force1;
+        veloc.y += g * (0.5f * time);
 
         veloc = veloc * time;
 
@@ -967,7 +966,7 @@ public class BallController : MonoBehaviour
         // Init stores the launch state that GetFlightTime samples to fill placement before
         // FixedUpdate starts moving the ball.
         Init(vec);
-        float time = GetFlightTime();
+        GetFlightTime();
         Init(vec);
     }
 

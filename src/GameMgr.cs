@@ -342,7 +342,7 @@ public class GameMgr : Singleton<GameMgr>
     public GameObject InstantiateObject(string path)
     {
         var prefab = Resources.Load<GameObject>(path);
-        var go = (GameObject)GameObject.Instantiate(prefab);
+        var go = GameObject.Instantiate(prefab);
         // Drops the "(Clone)" suffix Unity adds so the object keeps the prefab name.
         go.name = prefab.name;
         return go;
