@@ -143,23 +143,23 @@ public class GameMgr : Singleton<GameMgr>
     /// <summary>
     /// 更新能量条
     /// </summary>
-    /// <param name="flag"></param>
+    /// <param name="isFull"></param>
     /// <param name="type"></param>
-    public void UpdateIsEnergyBarFull(bool flag, RoleType type)
+    public void UpdateIsEnergyBarFull(bool isFull, RoleType type)
     {
         switch (type)
         {
             case RoleType.p1:
-                this.isP1EnergyBarFull = flag;
+                this.isP1EnergyBarFull = isFull;
                 break;
             case RoleType.p2:
-                this.isP2EnergyBarFull = flag;
+                this.isP2EnergyBarFull = isFull;
                 break;
             case RoleType.pc1:
-                this.isPC1EnergyBarFull = flag;
+                this.isPC1EnergyBarFull = isFull;
                 break;
             case RoleType.pc2:
-                this.isPC2EnergyBarFull = flag;
+                this.isPC2EnergyBarFull = isFull;
                 break;
             default:
                 break;

@@ -78,12 +78,12 @@ public class RandomMgr
     /// <returns>true 向左，false 向右</returns>
     public bool GetJiQiuOrientation(Transform myTransform)
     {
-        int _random = Random.Range(0, 100);
+        int roll = Random.Range(0, 100);
         // At x of 0 or more, a roll of 90 or below (91 of 100) returns true, meaning left; on the
         // negative side the same rolls return false, meaning right.
         if (myTransform.position.x >= 0)
         {
-            if (_random <= 90)
+            if (roll <= 90)
             {
                 return true;
             }
@@ -92,7 +92,7 @@ public class RandomMgr
         }
         else
         {
-            if (_random <= 90)
+            if (roll <= 90)
             {
                 return false;
             }
