@@ -478,7 +478,7 @@ public class BallController : MonoBehaviour
         // No launch vector here: the landing point comes from GameMgr.SkillPoint2 rather than the
         // curve.
         CalculateFlightTime();
-        Skill.PlayeSkill(type, transform, curServer, () =>
+        Skill.PlaySkill(type, transform, curServer, () =>
         {
             isJumpSkill = false;
             _rb.useGravity = true;
@@ -811,7 +811,7 @@ public class BallController : MonoBehaviour
         isJumpSkill = true;
 
         CalculateFlightTime();
-        Skill.PlayeSkill(type, transform, curServer, () =>
+        Skill.PlaySkill(type, transform, curServer, () =>
         {
             isJumpSkill = false;
             _rb.useGravity = true;

@@ -54,7 +54,7 @@ public class BallSkill
     /// InitPoint must run before the skill tweens are built, because the sequences read the
     /// vecPoint fields when they are created.
     /// </summary>
-    public void PlayeSkill(SkillType type, Transform ball, CurServerType Servertype, UnityEngine.Events.UnityAction action)
+    public void PlaySkill(SkillType type, Transform ball, CurServerType Servertype, UnityEngine.Events.UnityAction action)
     {
         M_ball = ball;
         CallBack = action;
