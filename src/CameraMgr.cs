@@ -126,7 +126,7 @@ public class CameraMgr : MonoBehaviour
         fc.CurrentBoutStart();
     }
 
-    public void RecordCamrea()
+    public void RecordCamera()
     {
         if (GameMgr.gameModel == GameModel.P1vsP2)
         {

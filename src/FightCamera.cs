@@ -32,21 +32,21 @@ public class FightCamera : MonoBehaviour
     /// The ball counts as visible only when it is in front of the camera, within the far clip
     /// plane, and inside viewport 0 to 1 on both axes.
     /// </summary>
-    public bool isVisBaleInCamera
+    public bool isVisibleInCamera
     {
         get
         {
             Vector3 position = GameMgr.Ball.transform.position;
-            Vector3 vector = _camera.WorldToViewportPoint(position);
-            if (vector.z < 0f)
+            Vector3 viewportPoint = _camera.WorldToViewportPoint(position);
+            if (viewportPoint.z < 0f)
             {
                 return false;
             }
-            if (vector.z > _camera.farClipPlane)
+            if (viewportPoint.z > _camera.farClipPlane)
             {
                 return false;
             }
-            if (vector.x < 0f || vector.y < 0f || vector.x > 1f || vector.y > 1f)
+            if (viewportPoint.x < 0f || viewportPoint.y < 0f || viewportPoint.x > 1f || viewportPoint.y > 1f)
             {
                 return false;
             }
@@ -58,13 +58,13 @@ public class FightCamera : MonoBehaviour
     /// The safe area is the middle 40% of the viewport (0.3 to 0.7 on each axis). Depth is not
     /// checked here.
     /// </summary>
-    public bool isvisBaleInCameraSafeArea
+    public bool isVisibleInCameraSafeArea
     {
         get
         {
             Vector3 position = GameMgr.Ball.transform.position;
-            Vector3 vector = _camera.WorldToViewportPoint(position);
-            if (vector.x > 0.3 && vector.y > 0.3 && vector.x < 0.7 && vector.y < 0.7)
+            Vector3 viewportPoint = _camera.WorldToViewportPoint(position);
+            if (viewportPoint.x > 0.3 && viewportPoint.y > 0.3 && viewportPoint.x < 0.7 && viewportPoint.y < 0.7)
             {
                 return true;
             }
@@ -104,11 +104,11 @@ public class FightCamera : MonoBehaviour
         });
     }
 
-    public void ShoworHideCamera(bool flag)
+    public void ShoworHideCamera(bool isShow)
     {
         // Copies the FOV so the extra camera matches the main view when it is shown.
         _ChangeCamera.fieldOfView = _camera.fieldOfView;
-        _ChangeCamera.gameObject.SetActive(flag);
+        _ChangeCamera.gameObject.SetActive(isShow);
     }
 
     private void BoutStart()
@@ -131,7 +131,7 @@ public class FightCamera : MonoBehaviour
             // Drifts 1% per frame toward the look point. If the ball leaves the view, the camera
             // switches to chasing it and widens the FOV to 40.
             GameMgr.CameraLookAtPointLerp = Vector3.Lerp(GameMgr.CameraLookAtPointLerp, GameMgr.CameraLookAtPoint, 0.01f);
-            if (!isVisBaleInCamera)
+            if (!isVisibleInCamera)
             {
                 Debug.Log("GameMgr.CameraLookAtPoint" + GameMgr.CameraLookAtPoint);
                 state = CameraState.MoveToball;
@@ -145,7 +145,7 @@ public class FightCamera : MonoBehaviour
             // Chases the ball at 0.5% per frame until the ball is back in the safe area, then
             // narrows the FOV back to 32.
             GameMgr.CameraLookAtPointLerp = Vector3.Lerp(GameMgr.CameraLookAtPointLerp, GameMgr.Ball.transform.position, 0.005f);
-            if (isvisBaleInCameraSafeArea)
+            if (isVisibleInCameraSafeArea)
             {
                 state = CameraState.MoveState;
                 _camera.DOKill();
@@ -173,9 +173,9 @@ public class FightCamera : MonoBehaviour
         CameraPos = _camera.transform.position;
         CameraRota = _camera.transform.eulerAngles;
         PlayerPos = PlayerPoint.Find("CloseUpLookAtPoint");
-        Transform playerPos = PlayerPoint.Find("CloseUpToPoint");
+        Transform closeUpToPoint = PlayerPoint.Find("CloseUpToPoint");
         _camera.transform.position = PlayerPoint.Find("CloseUpPoint").position;
-        _camera.transform.DOMove(playerPos.position, 3f).OnComplete(delegate
+        _camera.transform.DOMove(closeUpToPoint.position, 3f).OnComplete(delegate
         {
             transform.position = CameraPos;
             transform.eulerAngles = CameraRota;

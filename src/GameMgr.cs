@@ -537,7 +537,7 @@ public class GameMgr : Singleton<GameMgr>
         //显示当局赢了几分
         UI_Fight.GetMe().DisplayScore();
         //记录相机状态
-        CameraMgr.Instance.RecordCamrea();
+        CameraMgr.Instance.RecordCamera();
 
         // The next bout or the result waits two seconds so the score display can be seen; if
         // GoPodium ran in that time the callback does nothing.
