@@ -21,18 +21,18 @@ public class SmoothFollow : MonoBehaviour
         {
             return;
         } 
-        float y = this.target.eulerAngles.y;
-        float y2 = base.transform.position.y;
-        float y3 = this.target.position.y + this.height;
+        float wantedRotationAngle = this.target.eulerAngles.y;
+        float currentHeight = base.transform.position.y;
+        float wantedHeight = this.target.position.y + this.height;
         float current = this.transform.eulerAngles.y;
         // Yaw and height are damped at 3 per second; distance is not damped. The camera sits
         // exactly distance behind the target along the smoothed yaw.
-        current = Mathf.LerpAngle(current, y, this.rotationDamping * Time.deltaTime);
-        y2 = Mathf.Lerp(y2, y3, this.heightDamping * Time.deltaTime);
+        current = Mathf.LerpAngle(current, wantedRotationAngle, this.rotationDamping * Time.deltaTime);
+        currentHeight = Mathf.Lerp(currentHeight, wantedHeight, this.heightDamping * Time.deltaTime);
         Quaternion rotation = Quaternion.Euler(0f, current, 0f);
         base.transform.position = this.target.position;
         base.transform.position = base.transform.position - rotation * Vector3.forward * this.distance;
-        base.transform.position = new Vector3(base.transform.position.x, y2, base.transform.position.z);
+        base.transform.position = new Vector3(base.transform.position.x, currentHeight, base.transform.position.z);
         Vector3 worldPosition = new Vector3(this.target.position.x, this.target.position.y + this.lookAtHeightOff, this.target.position.z);
         base.transform.LookAt(worldPosition);
     }

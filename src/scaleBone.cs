@@ -7,7 +7,7 @@ using UnityEngine;
 public class scaleBone : MonoBehaviour
 {
     private Transform zishen;
-    private Vector3 pos = Vector3.one * 0.7f;
+    private Vector3 scale = Vector3.one * 0.7f;
     // Start is called before the first frame update
     void Start()
     {
@@ -16,6 +16,6 @@ public class scaleBone : MonoBehaviour
 
     private void LateUpdate()
     {
-        zishen.localScale = pos;  
+        zishen.localScale = scale;  
     }
 }
