@@ -8,9 +8,9 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_BatteryLevel : BaseUI
 {
-	public static void ShowOrHide(bool falg, GamepadBatteryLevelHintType type = GamepadBatteryLevelHintType.normal)
+	public static void ShowOrHide(bool flag, GamepadBatteryLevelHintType type = GamepadBatteryLevelHintType.normal)
 	{
-        BaseUI.ShowOrHide("UI_BatteryLevel", falg);
+        BaseUI.ShowOrHide("UI_BatteryLevel", flag);
 		// hintType is static and set after the show call, so it must be in place before Start runs
 		// Display on the new instance.
 		hintType = type;

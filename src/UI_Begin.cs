@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class UI_Begin : BaseUI
 {
-	public static void ShowOrHide(bool falg)
+	public static void ShowOrHide(bool flag)
 	{
-        BaseUI.ShowOrHide("UI_Begin", falg);
+        BaseUI.ShowOrHide("UI_Begin", flag);
 	}
 	public static UI_Begin GetMe()
 	{

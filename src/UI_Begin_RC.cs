@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class UI_Begin_RC : BaseUI
 {
-	public static void ShowOrHide(bool falg)
+	public static void ShowOrHide(bool flag)
 	{
-        BaseUI.ShowOrHide("UI_Begin_RC", falg);
+        BaseUI.ShowOrHide("UI_Begin_RC", flag);
 	}
 	public override bool onBack()
 	{

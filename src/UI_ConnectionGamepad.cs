@@ -8,9 +8,9 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_ConnectionGamepad : BaseUI
 {
-	public static void ShowOrHide(bool falg)
+	public static void ShowOrHide(bool flag)
 	{
-        BaseUI.ShowOrHide("UI_ConnectionGamepad", falg);
+        BaseUI.ShowOrHide("UI_ConnectionGamepad", flag);
 	}
 	public static UI_ConnectionGamepad GetMe()
 	{

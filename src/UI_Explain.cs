@@ -6,9 +6,9 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_Explain : BaseUI
 {
-	public static void ShowOrHide(bool falg)
+	public static void ShowOrHide(bool flag)
 	{
-        BaseUI.ShowOrHide("UI_Explain", falg);
+        BaseUI.ShowOrHide("UI_Explain", flag);
 	}
 	public static UI_Explain GetMe()
 	{

@@ -6,9 +6,9 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_Explain_RC : BaseUI
 {
-	public static void ShowOrHide(bool falg)
+	public static void ShowOrHide(bool flag)
 	{
-        BaseUI.ShowOrHide("UI_Explain_RC", falg);
+        BaseUI.ShowOrHide("UI_Explain_RC", flag);
 	}
 	/// <summary>
 	/// This returns the UI_Explain instance, not this screen.

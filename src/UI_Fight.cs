@@ -32,9 +32,9 @@ public class UI_Fight : BaseUI
     Transform p1JiQiuHint, p2JiQiuHint;
     RawImage ChangeLens;
     public RawImage ChangeLen { get { return ChangeLens; } set { ChangeLens = value; } }
-    public static void ShowOrHide(bool falg)
+    public static void ShowOrHide(bool flag)
     {
-        ShowOrHide("UI_Fight", falg);
+        ShowOrHide("UI_Fight", flag);
     }
     public static UI_Fight GetMe()
     {

@@ -6,9 +6,9 @@ using UnityEngine.UI;
 
 public class UI_GamepadToggle : BaseUI
 {
-    public static void ShowOrHide(bool falg)
+    public static void ShowOrHide(bool flag)
     {
-        ShowOrHide("UI_GamepadToggle", falg);
+        ShowOrHide("UI_GamepadToggle", flag);
     }
 
     public static UI_GamepadToggle GetMe()

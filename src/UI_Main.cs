@@ -8,9 +8,9 @@ public class UI_Main : BaseUI
 {
     Button P1vsPC, P1vsP2, P1orP2vsPC, btn_Buy;
 
-    public static void ShowOrHide(bool falg)
+    public static void ShowOrHide(bool flag)
     {
-        ShowOrHide("UI_Main", falg);
+        ShowOrHide("UI_Main", flag);
     }
 
     public static UI_Main GetMe()

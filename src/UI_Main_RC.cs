@@ -13,9 +13,9 @@ public class UI_Main_RC : BaseUI
     /// ignored.
     /// </summary>
     bool isPlay;
-    public static void ShowOrHide(bool falg)
+    public static void ShowOrHide(bool flag)
     {
-        ShowOrHide("UI_Main_RC", falg);
+        ShowOrHide("UI_Main_RC", flag);
     }
 
     public override void Start()

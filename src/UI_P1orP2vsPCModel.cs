@@ -46,9 +46,9 @@ public class UI_P1orP2vsPCModel : BaseUI
     Transform Roles;                           //角色视图
 
     List<string> roleNameList = new List<string>();
-    public static void ShowOrHide(bool falg)
+    public static void ShowOrHide(bool flag)
     {
-        BaseUI.ShowOrHide("UI_P1orP2vsPCModel", falg);
+        BaseUI.ShowOrHide("UI_P1orP2vsPCModel", flag);
     }
     public static UI_P1orP2vsPCModel GetMe()
     {

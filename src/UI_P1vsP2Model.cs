@@ -25,9 +25,9 @@ public class UI_P1vsP2Model : BaseUI
     /// Shows or hides this screen through the shared BaseUI registry under the name
     /// "UI_P1vsP2Model".
     /// </summary>
-    public static new void ShowOrHide(bool falg)
+    public static new void ShowOrHide(bool flag)
     {
-        BaseUI.ShowOrHide("UI_P1vsP2Model", falg);
+        BaseUI.ShowOrHide("UI_P1vsP2Model", flag);
     }
     public static new UI_P1vsP2Model GetMe()
     {

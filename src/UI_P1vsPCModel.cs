@@ -19,9 +19,9 @@ public class UI_P1vsPCModel : BaseUI
     string currentCursor;
 
     Animator animator;
-    public static new void ShowOrHide(bool falg)
+    public static new void ShowOrHide(bool flag)
     {
-        BaseUI.ShowOrHide("UI_P1vsPCModel", falg);
+        BaseUI.ShowOrHide("UI_P1vsPCModel", flag);
     }
     public static new UI_P1vsPCModel GetMe()
     {

@@ -4,9 +4,9 @@ using UnityEngine.UI;
 
 public class UI_QuitGame : BaseUI
 {
-    public static new void ShowOrHide(bool falg)
+    public static new void ShowOrHide(bool flag)
     {
-        BaseUI.ShowOrHide("UI_QuitGame", falg);
+        BaseUI.ShowOrHide("UI_QuitGame", flag);
     }
     #region 初始化
     public override void Start()

@@ -37,9 +37,9 @@ public class UI_ReadyFight : BaseUI
 		private bool isOK=false;
 
 		//关闭ui
-		public static void ShowOrHide(bool falg)
+		public static void ShowOrHide(bool flag)
 		{
-				BaseUI.ShowOrHide("UI_ReadyFight",falg);
+				BaseUI.ShowOrHide("UI_ReadyFight",flag);
 		}
 		//获得自己
 		public static UI_ReadyFight GetMe()

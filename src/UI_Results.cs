@@ -32,8 +32,8 @@ public class UI_Results : BaseUI {
 		private bool isOk=false;
 
 		//关闭ui
-		public static void ShowOrHide(bool falg) {
-			ShowOrHide("UI_Results",falg);
+		public static void ShowOrHide(bool flag) {
+			ShowOrHide("UI_Results",flag);
 		}
 		//获得自己
 		public static UI_Results GetMe() {

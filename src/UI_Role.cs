@@ -13,8 +13,8 @@ public class UI_Role : BaseUI {
 		/// </summary>
 		private string currentCursor;
 		
-		public static void ShowOrHide(bool falg){
-			ShowOrHide("UI_Role",falg);
+		public static void ShowOrHide(bool flag){
+			ShowOrHide("UI_Role",flag);
 		}
 		
 		public static UI_Role GetMe(){

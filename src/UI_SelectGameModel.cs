@@ -20,8 +20,8 @@ public class UI_SelectGameModel : BaseUI
         private int connectionCount;
 		
 		//关闭ui
-		public static void ShowOrHide(bool falg) {
-			ShowOrHide("UI_SelectGameModel", falg);
+		public static void ShowOrHide(bool flag) {
+			ShowOrHide("UI_SelectGameModel", flag);
 		}
 		//获得自己
 		public static UI_SelectGameModel GetMe() {
