@@ -61,11 +61,11 @@ public class UI_Begin : BaseUI
 			return;
 		}
 		this.isBegin = true;
-		Animator component = base.transform.Find("BG/Begin/Image").GetComponent<Animator>();
-		component.enabled = true;
+		Animator animator = base.transform.Find("BG/Begin/Image").GetComponent<Animator>();
+		animator.enabled = true;
 		// The 0.1 s early finish hands off to loading just before the animation's last frame. The
 		// final true makes the delay ignore Time.timeScale.
-		DOVirtual.DelayedCall(component.GetCurrentAnimatorStateInfo(0).length - 0.1f, delegate
+		DOVirtual.DelayedCall(animator.GetCurrentAnimatorStateInfo(0).length - 0.1f, delegate
 		{
             // The trigger handlers are removed only here, so they stay registered until the
             // animation finishes.

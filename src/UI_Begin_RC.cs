@@ -42,10 +42,10 @@ public class UI_Begin_RC : BaseUI
 			return;
 		}
 		this.isBegin = true;
-		Animator component = base.transform.Find("BG/Begin/Image").GetComponent<Animator>();
-		component.enabled = true;
+		Animator animator = base.transform.Find("BG/Begin/Image").GetComponent<Animator>();
+		animator.enabled = true;
 		// Unlike UI_Begin, this screen is not hidden here; only loading is shown.
-		DG.Tweening.DOVirtual.DelayedCall(component.GetCurrentAnimatorStateInfo(0).length - 0.1f, delegate
+		DG.Tweening.DOVirtual.DelayedCall(animator.GetCurrentAnimatorStateInfo(0).length - 0.1f, delegate
 		{
             UI_Loading.ShowOrHide(true, 1);
 		}, true);

@@ -110,25 +110,25 @@ public class UI_Explain : BaseUI
 	private void DisplayExplain(ExplainType type)
 	{
 		// XvLi is the fallback for the default step and any value outside the listed cases.
-		Transform transform = this.about.Find("XvLi");
-		Transform transform2 = this.introduction.Find("Btn_XvLi/ui_texiao");
-		Transform transform3 = this.hintImage.Find("XvLi");
+		Transform stepAbout = this.about.Find("XvLi");
+		Transform stepIntroduction = this.introduction.Find("Btn_XvLi/ui_texiao");
+		Transform stepHintImage = this.hintImage.Find("XvLi");
 		switch (type)
 		{
 		case ExplainType.jiaSu:
-			transform2 = this.introduction.Find("Btn_JiaSu/ui_texiao");
-			transform = this.about.Find("JiaSu");
-			transform3 = this.hintImage.Find("JiaSu");
+			stepIntroduction = this.introduction.Find("Btn_JiaSu/ui_texiao");
+			stepAbout = this.about.Find("JiaSu");
+			stepHintImage = this.hintImage.Find("JiaSu");
 			break;
 		case ExplainType.falseStart:
-			transform2 = this.introduction.Find("Btn_FalseStart/ui_texiao");
-			transform = this.about.Find("FalseStart");
-			transform3 = this.hintImage.Find("FalseStart");
+			stepIntroduction = this.introduction.Find("Btn_FalseStart/ui_texiao");
+			stepAbout = this.about.Find("FalseStart");
+			stepHintImage = this.hintImage.Find("FalseStart");
 			break;
 		case ExplainType.useSkill:
-			transform2 = this.introduction.Find("Btn_UseSkill/ui_texiao");
-			transform = this.about.Find("UseSkill");
-			transform3 = this.hintImage.Find("UseSkill");
+			stepIntroduction = this.introduction.Find("Btn_UseSkill/ui_texiao");
+			stepAbout = this.about.Find("UseSkill");
+			stepHintImage = this.hintImage.Find("UseSkill");
 			// The first arrival at useSkill unlocks free paging, shows the arrows and relabels the
 			// button to exit.
 			if (!isIntroductionEnd)
@@ -160,12 +160,12 @@ public class UI_Explain : BaseUI
 		{
 			this.lastHintImage.gameObject.SetActive(false);
 		}
-		transform.gameObject.SetActive(true);
-		transform2.gameObject.SetActive(true);
-		transform3.gameObject.SetActive(true);
-		this.lastAbout = transform;
-		this.lastIntroduction = transform2;
-		this.lastHintImage = transform3;
+		stepAbout.gameObject.SetActive(true);
+		stepIntroduction.gameObject.SetActive(true);
+		stepHintImage.gameObject.SetActive(true);
+		this.lastAbout = stepAbout;
+		this.lastIntroduction = stepIntroduction;
+		this.lastHintImage = stepHintImage;
 	}
 	private void Close()
 	{

@@ -95,25 +95,25 @@ public class UI_Explain_RC : BaseUI
 	/// </summary>
 	private void DisplayExplain(ExplainType type)
 	{
-		Transform transform = this.about.Find("XvLi");
-		Transform transform2 = this.introduction.Find("Btn_XvLi/ui_texiao");
-		Transform transform3 = this.hintImage.Find("XvLi");
+		Transform stepAbout = this.about.Find("XvLi");
+		Transform stepIntroduction = this.introduction.Find("Btn_XvLi/ui_texiao");
+		Transform stepHintImage = this.hintImage.Find("XvLi");
 		switch (type)
 		{
 		case ExplainType.jiaSu:
-			transform2 = this.introduction.Find("Btn_JiaSu/ui_texiao");
-			transform = this.about.Find("JiaSu");
-			transform3 = this.hintImage.Find("JiaSu");
+			stepIntroduction = this.introduction.Find("Btn_JiaSu/ui_texiao");
+			stepAbout = this.about.Find("JiaSu");
+			stepHintImage = this.hintImage.Find("JiaSu");
 			break;
 		case ExplainType.falseStart:
-			transform2 = this.introduction.Find("Btn_FalseStart/ui_texiao");
-			transform = this.about.Find("FalseStart");
-			transform3 = this.hintImage.Find("FalseStart");
+			stepIntroduction = this.introduction.Find("Btn_FalseStart/ui_texiao");
+			stepAbout = this.about.Find("FalseStart");
+			stepHintImage = this.hintImage.Find("FalseStart");
 			break;
 		case ExplainType.useSkill:
-			transform2 = this.introduction.Find("Btn_UseSkill/ui_texiao");
-			transform = this.about.Find("UseSkill");
-			transform3 = this.hintImage.Find("UseSkill");
+			stepIntroduction = this.introduction.Find("Btn_UseSkill/ui_texiao");
+			stepAbout = this.about.Find("UseSkill");
+			stepHintImage = this.hintImage.Find("UseSkill");
 			// Reaching useSkill the first time shows the arrows and relabels Ok to exit; no
 			// trigger handlers are registered here.
 			if (!isIntroductionEnd)
@@ -139,12 +139,12 @@ public class UI_Explain_RC : BaseUI
 		{
 			this.lastHintImage.gameObject.SetActive(false);
 		}
-		transform.gameObject.SetActive(true);
-		transform2.gameObject.SetActive(true);
-		transform3.gameObject.SetActive(true);
-		this.lastAbout = transform;
-		this.lastIntroduction = transform2;
-		this.lastHintImage = transform3;
+		stepAbout.gameObject.SetActive(true);
+		stepIntroduction.gameObject.SetActive(true);
+		stepHintImage.gameObject.SetActive(true);
+		this.lastAbout = stepAbout;
+		this.lastIntroduction = stepIntroduction;
+		this.lastHintImage = stepHintImage;
 	}
 	/// <summary>
 	/// No handlers are registered on this screen, so hiding it is the only cleanup.

@@ -217,13 +217,13 @@ public class UI_Fight : BaseUI
         // The scoreboard texts still hold the previously shown scores. A side gets the flash
         // animation only when its new score is higher. A reset or a lower score just shows the new
         // value on the next call to PlayAddScoreAni, or not at all if it is lower.
-        int myth = OneSelfText.text.ToInt();
-        int competitor = CompetitorText.text.ToInt();
-        if (myth < GameMgr.instance.PlayerScore)
+        int shownMyScore = OneSelfText.text.ToInt();
+        int shownCompetitorScore = CompetitorText.text.ToInt();
+        if (shownMyScore < GameMgr.instance.PlayerScore)
         {
             PlayAddScoreAni(true, OneSelfText, myScore);
         }
-        if (competitor < GameMgr.instance.RivalScore)
+        if (shownCompetitorScore < GameMgr.instance.RivalScore)
         {
             PlayAddScoreAni(false, CompetitorText, competitorScore);
         }
@@ -498,26 +498,26 @@ public class UI_Fight : BaseUI
     public void DisplayEnergyFull(RoleType type)
     {
         // Defaults to the player's bar, so RoleType.normal or any unlisted type drains P1's bar.
-        Transform tt = playerDownEnergyBar;
+        Transform downEnergyBar = playerDownEnergyBar;
         switch (type)
         {
             case RoleType.p1:
-                tt = playerDownEnergyBar;
+                downEnergyBar = playerDownEnergyBar;
                 break;
             case RoleType.p2:
             case RoleType.pc1:
             case RoleType.pc2:
-                tt = rivalDownEnergyBar;
+                downEnergyBar = rivalDownEnergyBar;
                 break;
         }
-        Image bar = tt.Find("EnergyBar/Bar").GetComponent<Image>();
+        Image bar = downEnergyBar.Find("EnergyBar/Bar").GetComponent<Image>();
         // The bar drains to 0 over 0.5 s. The normal bar is shown and the full-bar effect is
         // hidden.
         bar.DOFillAmount(0, 0.5f);
 
-        tt.Find("EnergyBar").gameObject.SetActive(true);
+        downEnergyBar.Find("EnergyBar").gameObject.SetActive(true);
       
-        tt.Find("EnergyBarFull").gameObject.SetActive(false);
+        downEnergyBar.Find("EnergyBarFull").gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -549,8 +549,8 @@ public class UI_P1orP2vsPCModel : BaseUI
         // Cancels the pending "Role1" delayed triggers, so rightLift/leftLift cannot fire after
         // the win pose is set.
         DOTween.Kill("Role1", false);
-        int num = Random.Range(0, 3);
-        string clipName = GameMgr.p1Name + "_select_" + num;
+        int index = Random.Range(0, 3);
+        string clipName = GameMgr.p1Name + "_select_" + index;
         musicMgr.getMe().PlaySound(clipName, SceneType.commen, 1);
         lastP1Role.GetComponent<Animator>().SetBool("isWin", true);
         lastP1RoleSelect.transform.Find("Select").gameObject.SetActive(true);
@@ -564,8 +564,8 @@ public class UI_P1orP2vsPCModel : BaseUI
         roleNameList.Remove(GameMgr.p2Name);
         isP2Select = true;
         DOTween.Kill("Role2", false);
-        int num = Random.Range(0, 3);
-        string clipName = GameMgr.p2Name + "_select_" + num;
+        int index = Random.Range(0, 3);
+        string clipName = GameMgr.p2Name + "_select_" + index;
         musicMgr.getMe().PlaySound(clipName, SceneType.commen, 1);
         lastP2Role.GetComponent<Animator>().SetBool("isWin", true);
         lastP2RoleSelect.transform.Find("Select").gameObject.SetActive(true);
@@ -603,8 +603,8 @@ public class UI_P1orP2vsPCModel : BaseUI
     /// </summary>
     void RoleRivalSelect()
     {
-        int num = Random.Range(0, roleNameList.Count);
-        GameMgr.pc1Name = roleNameList[num];
+        int index = Random.Range(0, roleNameList.Count);
+        GameMgr.pc1Name = roleNameList[index];
         roleNameList.Remove(GameMgr.pc1Name);
         GameMgr.pc2Name = roleNameList.First();
         

@@ -143,7 +143,7 @@ public class UI_P1vsPCModel : BaseUI
         // The button name picks the panel, the sound and the select voice used in
         // PlaySelectAnimation. Any name not in the switch falls back to Lad_About.
         currentCursor = GetCurButton().name;
-        Transform CurrentTransform = roleAbout.Find("Lad_About");
+        Transform currentRoleAbout = roleAbout.Find("Lad_About");
         string soundName = currentCursor + "_Sound";
         Singleton<musicMgr>.getMe().PlaySound(soundName, SceneType.commen, 1f);
 
@@ -152,17 +152,17 @@ public class UI_P1vsPCModel : BaseUI
             case "Lad":
                 break;
             case "Girl":
-                CurrentTransform = roleAbout.Find("Girl_About");
+                currentRoleAbout = roleAbout.Find("Girl_About");
                 break;
             case "Uncle":
-                CurrentTransform = roleAbout.Find("Uncle_About");
+                currentRoleAbout = roleAbout.Find("Uncle_About");
                 break;
             case "Sister":
-                CurrentTransform = roleAbout.Find("Sister_About");
+                currentRoleAbout = roleAbout.Find("Sister_About");
                 break;
         }
 
-        ChangeRoleAbout(lastRoleAbout, CurrentTransform);
+        ChangeRoleAbout(lastRoleAbout, currentRoleAbout);
     }
 
     //选择角色
