@@ -16,7 +16,7 @@ public class UI_Fight : BaseUI
     bool isJiQiu = false;
     Transform ball;
     Transform singleScore, doubleScore;
-    Transform p1ayerScore, rivalScore;
+    Transform playerScore, rivalScore;
     Transform playerDownEnergyBar, rivalDownEnergyBar;
     Transform scoreboard;
     Vector3 offsetShowTip = new Vector3(0.2f, 0, 0);
@@ -80,22 +80,22 @@ public class UI_Fight : BaseUI
         MaskWofang = scoreboard.Find("Maskwofang");
         MaskDuifang = scoreboard.Find("Maskduifang");
 
-        // The mode decides which score panel exists. p1ayerScore and rivalScore stay null for any
+        // The mode decides which score panel exists. playerScore and rivalScore stay null for any
         // other mode, and later score calls rely on them.
         if (GameMgr.gameModel == GameModel.P1vsPC || GameMgr.gameModel == GameModel.P1orP2vsPC)
         {
             singleScore.gameObject.SetActive(true);
-            p1ayerScore = singleScore.Find("PlayerScore");
+            playerScore = singleScore.Find("PlayerScore");
             rivalScore = singleScore.Find("RivalScore");
             if (GameMgr.gameModel == GameModel.P1orP2vsPC)
-                p1ayerScore.Find("P1P2").gameObject.SetActive(true);
+                playerScore.Find("P1P2").gameObject.SetActive(true);
             else
-                p1ayerScore.Find("p1").gameObject.SetActive(true);
+                playerScore.Find("p1").gameObject.SetActive(true);
         }
         else if (GameMgr.gameModel == GameModel.P1vsP2)
         {
             doubleScore.gameObject.SetActive(true);
-            p1ayerScore = doubleScore.Find("PlayerScore");
+            playerScore = doubleScore.Find("PlayerScore");
             rivalScore = doubleScore.Find("RivalScore");
         }
         playerDownEnergyBar = transform.Find("FightContent/PlayerDownEnergyBar");
@@ -162,13 +162,13 @@ public class UI_Fight : BaseUI
         {
             playerDownEnergyBar.gameObject.SetActive(true);
             rivalDownEnergyBar.gameObject.SetActive(true);
-            p1ayerScore.Find("Single").gameObject.SetActive(true);
-            p1ayerScore.Find("Double").gameObject.SetActive(false);
+            playerScore.Find("Single").gameObject.SetActive(true);
+            playerScore.Find("Double").gameObject.SetActive(false);
             rivalScore.Find("Single").gameObject.SetActive(true);
             rivalScore.Find("Double").gameObject.SetActive(false);
             // Portraits and energy icons are loaded by role name. The sprite ends up null if no
             // resource with that name exists.
-            p1ayerScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
+            playerScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
             rivalScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.pc1Name);
             playerDownEnergyBar.Find("EnergyBar/EnergyNoFull").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/Energy/NoFull/" + GameMgr.p1Name);
             rivalDownEnergyBar.Find("EnergyBar/EnergyNoFull").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/Energy/NoFull/" + GameMgr.pc1Name);
@@ -177,12 +177,12 @@ public class UI_Fight : BaseUI
         {
             playerDownEnergyBar.gameObject.SetActive(true);
             rivalDownEnergyBar.gameObject.SetActive(true);
-            p1ayerScore.Find("Single").gameObject.SetActive(false);
-            p1ayerScore.Find("Double").gameObject.SetActive(true);
+            playerScore.Find("Single").gameObject.SetActive(false);
+            playerScore.Find("Double").gameObject.SetActive(true);
             rivalScore.Find("Single").gameObject.SetActive(false);
             rivalScore.Find("Double").gameObject.SetActive(true);
-            p1ayerScore.Find("Double/Icon1").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
-            p1ayerScore.Find("Double/Icon2").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p2Name);
+            playerScore.Find("Double/Icon1").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
+            playerScore.Find("Double/Icon2").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p2Name);
             rivalScore.Find("Double/Icon1").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.pc1Name);
             rivalScore.Find("Double/Icon2").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.pc2Name);
             playerDownEnergyBar.Find("EnergyBar/EnergyNoFull").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/Energy/NoFull/" + GameMgr.p1Name);
@@ -192,11 +192,11 @@ public class UI_Fight : BaseUI
         {
             playerDownEnergyBar.gameObject.SetActive(true);
             rivalDownEnergyBar.gameObject.SetActive(true);
-            p1ayerScore.Find("Single").gameObject.SetActive(true);
-            p1ayerScore.Find("Double").gameObject.SetActive(false);
+            playerScore.Find("Single").gameObject.SetActive(true);
+            playerScore.Find("Double").gameObject.SetActive(false);
             rivalScore.Find("Single").gameObject.SetActive(true);
             rivalScore.Find("Double").gameObject.SetActive(false);
-            p1ayerScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
+            playerScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p1Name);
             rivalScore.Find("Single/Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/" + GameMgr.p2Name);
             playerDownEnergyBar.Find("EnergyBar/EnergyNoFull").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/Energy/NoFull/" + GameMgr.p1Name);
             rivalDownEnergyBar.Find("EnergyBar/EnergyNoFull").GetComponent<Image>().sprite = Resources.Load<Sprite>("Role/Icon/Energy/NoFull/" + GameMgr.p2Name);
@@ -211,7 +211,7 @@ public class UI_Fight : BaseUI
     {
         string myScore = GameMgr.instance.PlayerScore.ToString();
         string competitorScore = GameMgr.instance.RivalScore.ToString();
-        p1ayerScore.Find("Score").GetComponent<Text>().text = myScore;
+        playerScore.Find("Score").GetComponent<Text>().text = myScore;
         rivalScore.Find("Score").GetComponent<Text>().text = competitorScore;
         ShowOrHideScoreboard(true);
         // The scoreboard texts still hold the previously shown scores. A side gets the flash
@@ -529,7 +529,7 @@ public class UI_Fight : BaseUI
         playerDownEnergyBar.gameObject.SetActive(flag);
         rivalDownEnergyBar.gameObject.SetActive(flag);
         // Score panels are hidden together with the energy bars.
-        p1ayerScore.gameObject.SetActive(flag);
+        playerScore.gameObject.SetActive(flag);
         rivalScore.gameObject.SetActive(flag);
     }
 
