@@ -11,11 +11,11 @@ public class UI_Loading : BaseUI
     /// Static so the scene passed to ShowOrHide is still available when onEnter runs on the
     /// instance.
     /// </summary>
-    private static int sceneName;
-    public static void ShowOrHide(bool flag, int SceneName)
+    private static int sceneIndex;
+    public static void ShowOrHide(bool flag, int index)
     {
         // Must be set before ShowOrHide opens the screen, because onEnter reads it.
-        sceneName = SceneName;
+        sceneIndex = index;
         ShowOrHide("UI_Loading", flag);
     }
     public static UI_Loading GetMe()
@@ -29,7 +29,7 @@ public class UI_Loading : BaseUI
         // Subscribe before starting the load so no progress event is missed; the listener is
         // removed again once loading completes.
         EventManager.Getinstance().AddEventListener<float>("UpdateProgress", updateProgress);
-        ScenesManager.Getinstance().LoadSceneAsyn(sceneName,()=> {
+        ScenesManager.Getinstance().LoadSceneAsyn(sceneIndex,()=> {
             Debug.Log("加载场景成功");
             EventManager.Getinstance().RemoveEventListener<float>("UpdateProgress", updateProgress);
         }); 
