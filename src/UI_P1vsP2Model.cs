@@ -539,7 +539,7 @@ public class UI_P1vsP2Model : BaseUI
     IEnumerator Wait(float t)
     {
         yield return new WaitForSeconds(t);
-        Singleton<keyMgr>.instance.ChangeGameMode(GameModel.P1vsP2); ;
+        Singleton<keyMgr>.instance.ChangeGameMode(GameModel.P1vsP2);
         DeleteDelegate();
         ShowOrHide(false);
         UI_Loading.ShowOrHide(true, 2);

@@ -78,7 +78,7 @@ public class UI_wait1 : BaseUI
         }
         else
         {
-            name=name = GameMgr.p2Name;
+            name = GameMgr.p2Name;
             parentclosename(t, name);
             transform.Find("text").gameObject.SetActive(false);
             transform.Find("Img_AvatarR/Text_NameR/Com").GetComponent<UnityEngine.UI.Text>().text = "2p";
