@@ -66,8 +66,8 @@ public class UI_P1orP2vsPCModel : BaseUI
         roleSelect = transform.Find("Content/RoleSelect");
         Roles = transform.Find("Content/Roles");
         base.Start();
-        DisplayP1RoleAbuout(p1Type);
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP1RoleAbout(p1Type);
+        DisplayP2RoleAbout(p2Type);
         RegisterDelegate();
         RoleQueInit();
     }
@@ -189,7 +189,7 @@ public class UI_P1orP2vsPCModel : BaseUI
             p1Type += 2;
             return;
         }
-        DisplayP1RoleAbuout(p1Type);
+        DisplayP1RoleAbout(p1Type);
     }
     void LeftGamepadDownMove()
     {
@@ -214,7 +214,7 @@ public class UI_P1orP2vsPCModel : BaseUI
             p1Type -= 2;
             return;
         }
-        DisplayP1RoleAbuout(p1Type);
+        DisplayP1RoleAbout(p1Type);
     }
 
     void RightGamepadAKeyDown()
@@ -252,7 +252,7 @@ public class UI_P1orP2vsPCModel : BaseUI
             p2Type += 2;
             return;
         }
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP2RoleAbout(p2Type);
     }
     void RightGamepadDownMove()
     {
@@ -275,7 +275,7 @@ public class UI_P1orP2vsPCModel : BaseUI
             p2Type -= 2;
             return;
         }
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP2RoleAbout(p2Type);
     }
 
     private void Update()
@@ -307,7 +307,7 @@ public class UI_P1orP2vsPCModel : BaseUI
                     p2Type += 2;
                     return;
                 }
-                DisplayP2RoleAbuout(p2Type);
+                DisplayP2RoleAbout(p2Type);
             }
             
         }
@@ -330,7 +330,7 @@ public class UI_P1orP2vsPCModel : BaseUI
                     p2Type -= 2;
                     return;
                 }
-                DisplayP2RoleAbuout(p2Type);
+                DisplayP2RoleAbout(p2Type);
             }
             
         }
@@ -354,7 +354,7 @@ public class UI_P1orP2vsPCModel : BaseUI
                     p1Type += 2;
                     return;
                 }
-                DisplayP1RoleAbuout(p1Type);
+                DisplayP1RoleAbout(p1Type);
             }
             
         }
@@ -377,7 +377,7 @@ public class UI_P1orP2vsPCModel : BaseUI
                     p1Type -= 2;
                     return;
                 }
-                DisplayP1RoleAbuout(p1Type);
+                DisplayP1RoleAbout(p1Type);
                 return;
             }
             
@@ -392,7 +392,7 @@ public class UI_P1orP2vsPCModel : BaseUI
     }
         }
     }
-    void DisplayP1RoleAbuout(RoleSelectType type)
+    void DisplayP1RoleAbout(RoleSelectType type)
     {
         Transform roleP1About = p1About.Find("Lad_About");
         Transform roleP1Select = roleSelect.Find("Lad");
@@ -472,7 +472,7 @@ public class UI_P1orP2vsPCModel : BaseUI
         lastP1Role = tempRole;
         return;
     }
-    void DisplayP2RoleAbuout(RoleSelectType type)
+    void DisplayP2RoleAbout(RoleSelectType type)
     {
         Transform roleP2About = p2About.Find("Lad_About");
         Transform roleP2Select = roleSelect.Find("Lad");

@@ -42,7 +42,7 @@ public class UI_P1vsP2Model : BaseUI
 
     #region 初始化
     /// <summary>
-    /// The order matters. The panels must be found before the two DisplayP*RoleAbuout calls,
+    /// The order matters. The panels must be found before the two DisplayP*RoleAbout calls,
     /// because those calls read p1About, p2About, roleSelect and Roles. P1 starts on the default
     /// value of p1Type and P2 starts on girl, so the two players never begin on the same fighter.
     /// </summary>
@@ -57,8 +57,8 @@ public class UI_P1vsP2Model : BaseUI
         Roles = transform.Find("Content/Roles");
         base.Start();
 
-        DisplayP1RoleAbuout(p1Type);
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP1RoleAbout(p1Type);
+        DisplayP2RoleAbout(p2Type);
 
         // Every handler added here has to be removed in DeleteDelegate. keyMgr's events are
         // static, so any handler left attached would keep firing after this screen is hidden.
@@ -124,7 +124,7 @@ public class UI_P1vsP2Model : BaseUI
             p1Type += 2;
             return;
         }
-        DisplayP1RoleAbuout(p1Type);
+        DisplayP1RoleAbout(p1Type);
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class UI_P1vsP2Model : BaseUI
             p1Type -= 2;
             return;
         }
-        DisplayP1RoleAbuout(p1Type);
+        DisplayP1RoleAbout(p1Type);
     }
 
     void RightGamepadAKeyDown()
@@ -181,7 +181,7 @@ public class UI_P1vsP2Model : BaseUI
             p2Type += 2;
             return;
         }
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP2RoleAbout(p2Type);
     }
 
     void RightGamepadDownMove()
@@ -200,7 +200,7 @@ public class UI_P1vsP2Model : BaseUI
             p2Type -= 2;
             return;
         }
-        DisplayP2RoleAbuout(p2Type);
+        DisplayP2RoleAbout(p2Type);
     }
 
 
@@ -266,7 +266,7 @@ public class UI_P1vsP2Model : BaseUI
                 p2Type += 2;
                 return;
             }
-            DisplayP2RoleAbuout(p2Type);
+            DisplayP2RoleAbout(p2Type);
         }
         if (Input.GetKeyDown(KeyCode.S) && !isP2Select)
         {
@@ -284,7 +284,7 @@ public class UI_P1vsP2Model : BaseUI
                 p2Type -= 2;
                 return;
             }
-            DisplayP2RoleAbuout(p2Type);
+            DisplayP2RoleAbout(p2Type);
         }
 
         if (Input.GetKeyDown(KeyCode.UpArrow) && !isP1Select)
@@ -302,7 +302,7 @@ public class UI_P1vsP2Model : BaseUI
                 p1Type += 2;
                 return;
             }
-            DisplayP1RoleAbuout(p1Type);
+            DisplayP1RoleAbout(p1Type);
         }
         if (Input.GetKeyDown(KeyCode.DownArrow) && !isP1Select)
         {
@@ -320,7 +320,7 @@ public class UI_P1vsP2Model : BaseUI
                 p1Type -= 2;
                 return;
             }
-            DisplayP1RoleAbuout(p1Type);
+            DisplayP1RoleAbout(p1Type);
             // After a P1 down-move, Space is not checked in the same frame.
             return;
         }
@@ -336,7 +336,7 @@ public class UI_P1vsP2Model : BaseUI
     #region 方法
 
     //更换角色介绍
-    private void DisplayP1RoleAbuout(RoleSelectType type)
+    private void DisplayP1RoleAbout(RoleSelectType type)
     {
         // The Lad lookups are a fallback in case the type matches none of the cases below.
         Transform CurrentAbout = p1About.Find("Lad_About");
@@ -410,10 +410,10 @@ public class UI_P1vsP2Model : BaseUI
     }
 
     /// <summary>
-    /// This is the same as DisplayP1RoleAbuout for P2's panel and marker. The slide-in comes from
+    /// This is the same as DisplayP1RoleAbout for P2's panel and marker. The slide-in comes from
     /// 50 units to the right, and the tween ids are "P2" and "Role2".
     /// </summary>
-    private void DisplayP2RoleAbuout(RoleSelectType type)
+    private void DisplayP2RoleAbout(RoleSelectType type)
     {
         Transform CurrentAbout = p2About.Find("Lad_About");
         Transform roleSelectTran = roleSelect.Find("Lad");

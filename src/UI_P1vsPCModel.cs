@@ -37,7 +37,7 @@ public class UI_P1vsPCModel : BaseUI
         roleAbout = this.transform.Find("Content/About");
 
         base.Start();
-        DisplayRoleAbuout();
+        DisplayRoleAbout();
 
         isSelectRole = false;
         RoleQueInit();
@@ -100,7 +100,7 @@ public class UI_P1vsPCModel : BaseUI
         base.Up();
         if (currentCursor == GetCurButton().name) return false;
 
-        DisplayRoleAbuout();
+        DisplayRoleAbout();
         return false;
     }
 
@@ -111,7 +111,7 @@ public class UI_P1vsPCModel : BaseUI
         base.Down();
         if (currentCursor == GetCurButton().name) return false;
 
-        DisplayRoleAbuout();
+        DisplayRoleAbout();
         return false;
     }
 
@@ -122,7 +122,7 @@ public class UI_P1vsPCModel : BaseUI
         base.Left();
         if (currentCursor == GetCurButton().name) return false;
 
-        DisplayRoleAbuout();
+        DisplayRoleAbout();
         return false;
     }
 
@@ -133,12 +133,12 @@ public class UI_P1vsPCModel : BaseUI
         base.Right();
         if (currentCursor == GetCurButton().name) return false;
 
-        DisplayRoleAbuout();
+        DisplayRoleAbout();
         return false;
     }
 
     //更换角色介绍
-    private void DisplayRoleAbuout()
+    private void DisplayRoleAbout()
     {
         // The button name picks the panel, the sound and the select voice used in
         // PlaySelectAnimation. Any name not in the switch falls back to Lad_About.

@@ -25,7 +25,7 @@ public class UI_Role : BaseUI {
 			roleAbout = transform.Find("Content/About");
 			
 			base.Start();
-			DisplayRoleAbuout();
+			DisplayRoleAbout();
 		}
 		
 		public override bool Ok(){
@@ -45,7 +45,7 @@ public class UI_Role : BaseUI {
 			base.Up();
 			
 			if (currentCursor == GetCurButton().name) return false;
-			DisplayRoleAbuout();
+			DisplayRoleAbout();
 			return false;
 		}
 		
@@ -53,7 +53,7 @@ public class UI_Role : BaseUI {
 			base.Down();
 			
 			if (currentCursor == GetCurButton().name) return false;
-			DisplayRoleAbuout();
+			DisplayRoleAbout();
 			return false;
 		}
 
@@ -61,18 +61,18 @@ public class UI_Role : BaseUI {
 			base.Left();
 			
 			if (currentCursor == GetCurButton().name) return false;
-			DisplayRoleAbuout();
+			DisplayRoleAbout();
 			return false;
 		}
 
 		public override bool Right(){
 			base.Right();
 			if (currentCursor == GetCurButton().name) return false;
-			DisplayRoleAbuout();
+			DisplayRoleAbout();
 			return false;
 		}
 		
-		private void DisplayRoleAbuout(){
+		private void DisplayRoleAbout(){
 			currentCursor = GetCurButton().name;
 			// Falls back to the "Lad" panel when the button name matches none of the cases.
 			Transform t = roleAbout.Find("Lad_About");
