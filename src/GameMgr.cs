@@ -104,8 +104,8 @@ public class GameMgr : Singleton<GameMgr>
     public static bool isshowedMatchPoint = false;
     [HideInInspector]
     public static bool IsshowTip = false;//用于显示文字提醒动画播放
-    public static float StartFersnelValue=0;
-    public static float EndFersnelValue=2;
+    public static float StartFresnelValue=0;
+    public static float EndFresnelValue=2;
     #endregion
     /// <summary>
     /// 更新当前赢球的人

@@ -36,11 +36,11 @@ public class P1Controller : MonoBehaviour
     [HideInInspector]
     public Transform AimTarget;
     [HideInInspector]
-    public Transform MashRoot;
+    public Transform MeshRoot;
     SkinnedMeshRenderer[] meshRenderers;
     private List<Material> materials = new List<Material>();
 
-    private float FersnelValue = 0.3f;
+    private float FresnelValue = 0.3f;
     private bool isOnJumpEffect = false;
     [HideInInspector]
     public SkillType _killType;
@@ -66,10 +66,10 @@ public class P1Controller : MonoBehaviour
         jumpKillEffIdle.gameObject.SetActive(false);
         jumpKillEff.gameObject.SetActive(true);
         jumpKillEff.Stop();
-        MashRoot = transform.Find("_geo");
-        if (MashRoot != null)
+        MeshRoot = transform.Find("_geo");
+        if (MeshRoot != null)
         {
-            meshRenderers = MashRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+            meshRenderers = MeshRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
             for (int j = 0; j < meshRenderers.Length; j++)
             {
                 // Reading .materials gives per-renderer material instances, so the Fresnel changes
@@ -97,7 +97,7 @@ public class P1Controller : MonoBehaviour
         ShouBingSDK.lansezhuce(ShouShiAction,true);
     }
     
-    private void ChangeFersnelValue(float value)
+    private void ChangeFresnelValue(float value)
     {
         foreach (Material material in materials)
         {
@@ -105,11 +105,11 @@ public class P1Controller : MonoBehaviour
         }
     }
 
-    private void ChangeIson(float flag)
+    private void ChangeIson(float value)
     {
         foreach (Material material in materials)
         {
-            material.SetFloat("isOn", flag);
+            material.SetFloat("isOn", value);
         }
     }
     
@@ -229,7 +229,7 @@ public class P1Controller : MonoBehaviour
     {
         if (isOnJumpEffect)
         {
-            ChangeFersnelValue(FersnelValue);            
+            ChangeFresnelValue(FresnelValue);            
         }
 
         // With a Kinect, swings come only through the SDK callback, so keyboard input is skipped.
@@ -554,14 +554,14 @@ public class P1Controller : MonoBehaviour
     /// </summary>
     public void StartJumpEffect()
     {
-        // Update pushes FersnelValue to the materials every frame while this flag is set, so the
+        // Update pushes FresnelValue to the materials every frame while this flag is set, so the
         // tween only has to change the field.
         isOnJumpEffect = true;
-        FersnelValue = GameMgr.StartFersnelValue;
+        FresnelValue = GameMgr.StartFresnelValue;
         ChangeIson(1);
         // The value tweens from Start to End over 2 seconds. Then the shader "isOn" flag is
         // cleared, and the Fresnel updates stop.
-        DOTween.To(() => FersnelValue, x => FersnelValue = x, GameMgr.EndFersnelValue, 2).OnComplete(() =>
+        DOTween.To(() => FresnelValue, x => FresnelValue = x, GameMgr.EndFresnelValue, 2).OnComplete(() =>
         {
             isOnJumpEffect = false;
             ChangeIson(0);

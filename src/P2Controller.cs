@@ -37,7 +37,7 @@ public class P2Controller : MonoBehaviour
     public Transform AimTarget;
 
     [HideInInspector]
-    public Transform MashRoot;
+    public Transform MeshRoot;
     private SkinnedMeshRenderer[] meshRenderers;
     private List<Material> materials = new List<Material>();
 
@@ -46,7 +46,7 @@ public class P2Controller : MonoBehaviour
     [HideInInspector]
     public SkillType _killType;
 
-    private float FersnelValue = 0.3f;
+    private float FresnelValue = 0.3f;
     private Vector3 defaultAimPos;
     private ParticleSystem jumpKillEff;
     private ParticleSystem jumpKillEffIdle;
@@ -98,11 +98,11 @@ public class P2Controller : MonoBehaviour
         // turned on again.
         this.jumpKillEff.gameObject.SetActive(true);
         this.jumpKillEff.Stop();
-        this.MashRoot = this.transform.Find("_geo");
+        this.MeshRoot = this.transform.Find("_geo");
      
-        if (this.MashRoot != null)
+        if (this.MeshRoot != null)
         {
-            meshRenderers = this.MashRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+            meshRenderers = this.MeshRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
             for (int i = 0; i < meshRenderers.Length; i++)
             {
                 // Only the first material of each skinned mesh gets the Fresnel and isOn values;
@@ -139,7 +139,7 @@ public class P2Controller : MonoBehaviour
 
     }
 
-    private void ChangeFersnelValue(float value)
+    private void ChangeFresnelValue(float value)
     {
         foreach (var item in materials)
         {
@@ -147,11 +147,11 @@ public class P2Controller : MonoBehaviour
         }
     }
 
-    private void ChangeIson(float flag)
+    private void ChangeIson(float value)
     {
         foreach (var item in materials)
         {
-            item.SetFloat("isOn", flag);
+            item.SetFloat("isOn", value);
         }
     }
 
@@ -266,16 +266,16 @@ public class P2Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the jump spike glow: isOn is set to 1 and FersnelValue is tweened over 2 seconds,
+    /// Starts the jump spike glow: isOn is set to 1 and FresnelValue is tweened over 2 seconds,
     /// while Update pushes the current value to the materials every frame until the tween ends and
     /// isOn goes back to 0.
     /// </summary>
     public void StartJumpEffect()
     {
         isOnJumpEffect = true;
-        FersnelValue = GameMgr.StartFersnelValue;
+        FresnelValue = GameMgr.StartFresnelValue;
         ChangeIson(1);
-        DOTween.To(() => { return FersnelValue; }, x => FersnelValue = x, GameMgr.EndFersnelValue, 2f).OnComplete(() =>
+        DOTween.To(() => { return FresnelValue; }, x => FresnelValue = x, GameMgr.EndFresnelValue, 2f).OnComplete(() =>
         {
             isOnJumpEffect = false;
             ChangeIson(0);
@@ -298,7 +298,7 @@ public class P2Controller : MonoBehaviour
     {
         if (isOnJumpEffect == true)
         {
-            ChangeFersnelValue(FersnelValue);
+            ChangeFresnelValue(FresnelValue);
         }
 
     }

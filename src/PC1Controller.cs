@@ -58,7 +58,7 @@ public class PC1Controller : MonoBehaviour
     public Transform AimTarget;
 
     [HideInInspector]
-    public Transform MashRoot;
+    public Transform MeshRoot;
 
     List<Material> materials = new List<Material>();
 
@@ -87,7 +87,7 @@ public class PC1Controller : MonoBehaviour
     [HideInInspector]
     public SkillType _killType;
 
-    float FersnelValue = 0.3f;
+    float FresnelValue = 0.3f;
     Vector3 defaultAimPos;
     [HideInInspector]
     public Vector3 idlePosition;
@@ -110,11 +110,11 @@ public class PC1Controller : MonoBehaviour
         jumpKillEff.gameObject.SetActive(true);
         jumpKillEff.Stop();
 
-        MashRoot = transform.Find("_geo");
+        MeshRoot = transform.Find("_geo");
         // Without a "_geo" child, the material list stays empty and the glow calls do nothing.
-        if (MashRoot != null)
+        if (MeshRoot != null)
         {
-            meshRenderers = MashRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+            meshRenderers = MeshRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
             for (int i = 0; i < meshRenderers.Length; i++)
             {
                 // Only the first material of each renderer gets the fresnel and isOn values.
@@ -136,7 +136,7 @@ public class PC1Controller : MonoBehaviour
         AddAnimationEvent();
     }
     //改变fresnel值
-    void ChangeFersnelValue(float value)
+    void ChangeFresnelValue(float value)
     {
         foreach (var item in materials)
         {
@@ -165,7 +165,7 @@ public class PC1Controller : MonoBehaviour
         // effect runs.
         if (isOnJumpEffect)
         {
-            ChangeFersnelValue(FersnelValue);
+            ChangeFresnelValue(FresnelValue);
         }
     }
     /// <summary>
@@ -174,12 +174,12 @@ public class PC1Controller : MonoBehaviour
     public void StartJumpEffect()
     {
         isOnJumpEffect = true;
-        FersnelValue = GameMgr.StartFersnelValue;
+        FresnelValue = GameMgr.StartFresnelValue;
         ChangeIson(1);
-        // Eases FersnelValue from the start value to the end value over 2 seconds. Update pushes
+        // Eases FresnelValue from the start value to the end value over 2 seconds. Update pushes
         // each step into the materials, and on completion the glow is switched off again with isOn
         // 0.
-        DOTween.To(() => FersnelValue, (x) => FersnelValue = x, GameMgr.EndFersnelValue, 2f).OnComplete(() =>
+        DOTween.To(() => FresnelValue, (x) => FresnelValue = x, GameMgr.EndFresnelValue, 2f).OnComplete(() =>
         {
             isOnJumpEffect = false;
             ChangeIson(0);

@@ -38,8 +38,8 @@ public class PC1MoveState : State<PC1Controller>
     {
         #region 添加音效
         // Random.Range with ints leaves out the top value, so the clip is Step0 to Step3.
-        int step = Random.Range(0, 4);
-        string name = "Step" + step;
+        int stepIndex = Random.Range(0, 4);
+        string name = "Step" + stepIndex;
         Singleton<musicMgr>.getMe().PlaySound(name, SceneType.fight, 1);
         #endregion
         roleSpeed = DataMgr.GetMe().GetBallConf().roleSpeed;

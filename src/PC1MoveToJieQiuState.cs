@@ -40,8 +40,8 @@ public class PC1MoveToJieQiuState : State<PC1Controller>
     {
         #region 添加音效
         // This picks a step name, but no clip is played from this state.
-        int step = UnityEngine.Random.Range(0, 4);
-        string name = "Step" + step;
+        int stepIndex = UnityEngine.Random.Range(0, 4);
+        string name = "Step" + stepIndex;
         #endregion
         // Jump smash is rolled at most once per approach; isRandom blocks rerolls on later frames.
         isRandom = false;

@@ -47,14 +47,14 @@ public class PC2Controller : MonoBehaviour {
     /// StartJumpEffect overwrites this starting value and tweens it. Update copies it to the
     /// materials only while isOnJumpEffect is true.
     /// </summary>
-    private float FersnelValue = 0.3f;
+    private float FresnelValue = 0.3f;
 
     [HideInInspector]
     public Vector3 idlePosition;
     [HideInInspector]
     public Transform AimTarget;
     [HideInInspector]
-    public Transform MashRoot;
+    public Transform MeshRoot;
     private SkinnedMeshRenderer[] meshRenderers;
     private bool isOnJumpEffect;
     [HideInInspector]
@@ -130,11 +130,11 @@ public class PC2Controller : MonoBehaviour {
         jumpKillEff.gameObject.SetActive(true);
         jumpKillEff.Stop();
 
-        MashRoot = transform.Find("_geo");
+        MeshRoot = transform.Find("_geo");
         // Without a _geo child the materials list stays empty, and the jump glow changes nothing.
-        if (MashRoot != null)
+        if (MeshRoot != null)
         {
-            meshRenderers = MashRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+            meshRenderers = MeshRoot.GetComponentsInChildren<SkinnedMeshRenderer>(true);
             for (int i = 0; i < meshRenderers.Length; i++)
             {
                 materials.Add(meshRenderers[i].materials[0]);
@@ -158,7 +158,7 @@ public class PC2Controller : MonoBehaviour {
         AddAnimationEvent();
     }
 
-    private void ChangeFersnelValue(float value)
+    private void ChangeFresnelValue(float value)
     {
         foreach (var mat in materials)
         {
@@ -189,21 +189,21 @@ public class PC2Controller : MonoBehaviour {
     {
         if (isOnJumpEffect)
         {
-            ChangeFersnelValue(FersnelValue);
+            ChangeFresnelValue(FresnelValue);
         }
     }
 
     public void StartJumpEffect()
     {
 
-        // Sets isOn to 1 and tweens FersnelValue from GameMgr.StartFersnelValue to
-        // GameMgr.EndFersnelValue over 2 seconds. Update pushes each intermediate value to the
+        // Sets isOn to 1 and tweens FresnelValue from GameMgr.StartFresnelValue to
+        // GameMgr.EndFresnelValue over 2 seconds. Update pushes each intermediate value to the
         // materials, and on completion the flag is cleared and isOn returns to 0.
         isOnJumpEffect = true;
-        FersnelValue = GameMgr.StartFersnelValue;
+        FresnelValue = GameMgr.StartFresnelValue;
         ChangeIson(1);
-        DOTween.To(() => FersnelValue, x =>
-                       FersnelValue = x, GameMgr.EndFersnelValue, 2f).OnComplete(delegate
+        DOTween.To(() => FresnelValue, x =>
+                       FresnelValue = x, GameMgr.EndFresnelValue, 2f).OnComplete(delegate
                        {
                            isOnJumpEffect = false;
                            ChangeIson(0);
