@@ -42,7 +42,7 @@ public class PC1Controller : MonoBehaviour
     [HideInInspector]
     public bool isChangeMoveToJieQiuState = true;
     [HideInInspector]
-    public bool isJiQIu = false;
+    public bool isJiQiu = false;
     [HideInInspector]
     public bool isChangeMoveState = false;
     [HideInInspector]
@@ -191,11 +191,11 @@ public class PC1Controller : MonoBehaviour
     public void PlayHitSound(string name)
     {
         Debug.Log("name" + name);
-        // The integer Range excludes its upper bound, so random is 0 to 3. Only 0 and 1 play, so a
+        // The integer Range excludes its upper bound, so index is 0 to 3. Only 0 and 1 play, so a
         // sound such as "name_Hit_1" plays about half the time.
-        int random = UnityEngine.Random.Range(0, 4);
-        string soundName = name + "_Hit_" + random;
-        if (random < 2)
+        int index = UnityEngine.Random.Range(0, 4);
+        string soundName = name + "_Hit_" + index;
+        if (index < 2)
             Singleton<musicMgr>.getMe().PlaySound(soundName, SceneType.fight,1f);
     }
     void PlayerRightFaQiu()

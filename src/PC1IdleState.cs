@@ -144,7 +144,7 @@ public class PC1IdleState : State<PC1Controller>
         // or the ball was last struck by this side.
         if (owner.Ball.IsMove == false ||
             owner.Ball.Placement.x > 4.1|| owner.Ball.Placement.x < -4.1 ||
-            owner.Ball.transform.position.y > 2 || owner.isJiQIu ||
+            owner.Ball.transform.position.y > 2 || owner.isJiQiu ||
             owner.Ball.CurServer == CurServerType.rival)
         {
             return;

@@ -33,7 +33,7 @@ public class PC1JumpKillState : State<PC1Controller>
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Cleared first so Idle does not send the opponent back in here on its next check.
         owner.isChangeJumpKillState = false;
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         // Animation runs at 0.3 speed for the slow-motion jump; this state never resets the speed.
         owner.Anim.speed = 0.3f;

@@ -37,7 +37,7 @@ public class PC1KillState : State<PC1Controller>
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Marks a swing as under way, which blocks the hit checks in Idle and MoveToJieQiu until a
         // return clears it.
-        owner.isJiQIu = true;
+        owner.isJiQiu = true;
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         PlayKill();
     }
@@ -69,7 +69,7 @@ public class PC1KillState : State<PC1Controller>
         float z = owner.transform.position.z - owner.Ball.transform.position.z;
         float x = owner.transform.position.x - owner.Ball.transform.position.x;
         // The clip always plays; the random miss roll and the jump-smash return roll after it can
-        // leave the ball unreturned and isJiQIu still true.
+        // leave the ball unreturned and isJiQiu still true.
         if(RandomMgr.Instance.GetJiQiuOrientation(owner.transform))
         {
             killName = "leftKill";
@@ -125,7 +125,7 @@ public class PC1KillState : State<PC1Controller>
     {
         owner.PlayHitSound(owner.gameObject.name);
         // Clears the swing flag and the chase flag once the ball has actually been returned.
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC1EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
         // The hit effect is spawned where the ball is, before the ball's new flight starts.
@@ -141,7 +141,7 @@ public class PC1KillState : State<PC1Controller>
     void RivalKillBall(float energy)
     {
         owner.PlayHitSound(owner.gameObject.name);
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC1EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
         GameObject eff = Singleton<GameMgr>.instance.InstantiateObject(effKillPath);

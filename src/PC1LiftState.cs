@@ -34,7 +34,7 @@ public class PC1LiftState : State<PC1Controller>
     {
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Blocks further hit checks until a return clears it; a missed roll leaves it set.
-        owner.isJiQIu = true;
+        owner.isJiQiu = true;
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         PlayLift();
     }
@@ -117,7 +117,7 @@ public class PC1LiftState : State<PC1Controller>
     void PlayNormalBall()
     {
         owner.PlayHitSound(owner.gameObject.name);
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC1EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
         GameObject eff = Singleton<GameMgr>.instance.InstantiateObject(effPath);

@@ -100,7 +100,7 @@ public class PC1MoveToJieQiuState : State<PC1Controller>
 
         if (owner.Ball.IsMove == false || 
             owner.Ball.Placement.x > 4.1|| owner.Ball.Placement.x < -4.1||
-            owner.Ball.transform.position.y > 2 || owner.isJiQIu ||
+            owner.Ball.transform.position.y > 2 || owner.isJiQiu ||
             owner.Ball.CurServer == CurServerType.rival)
         {
             return;

@@ -45,7 +45,7 @@ public class PC1PuQiuState : State<PC1Controller>
     public override void Enter()
     {
         // Does not set the swing flag, since the return is struck at once on entry.
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         roleSpeed = DataMgr.GetMe().GetBallConf().rolePuQiuSpeed;
         target = owner.Ball.Placement;

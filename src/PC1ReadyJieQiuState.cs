@@ -31,7 +31,7 @@ public class PC1ReadyJieQiuState : State<PC1Controller>
     /// </summary>
     public override void Enter()
     {
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.isDownKeyJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180f, 0);
         PlayIdle();

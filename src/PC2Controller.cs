@@ -17,7 +17,7 @@ using System.Collections.Generic;
 public class PC2Controller : MonoBehaviour {
 
     [HideInInspector]
-    public bool isJiQIu;//是否在按住鸡球键
+    public bool isJiQiu;//是否在按住鸡球键
     [HideInInspector]
     public bool isChangeMoveState;
 
@@ -212,12 +212,12 @@ public class PC2Controller : MonoBehaviour {
 
     public void PlayHitSound(string name)
     {
-        // Random.Range with int arguments excludes the upper bound, so value is 0 to 3 and only 0
+        // Random.Range with int arguments excludes the upper bound, so index is 0 to 3 and only 0
         // or 1 plays. A call with name A plays A_Hit_0 or A_Hit_1 half of the time and is silent
         // otherwise.
-        int value = UnityEngine.Random.Range(0, 4);
-        string soundName = name + "_Hit_" + value;
-        if (value < 2)
+        int index = UnityEngine.Random.Range(0, 4);
+        string soundName = name + "_Hit_" + index;
+        if (index < 2)
         {
             musicMgr.getMe().PlaySound(soundName, SceneType.fight, 1f);
         }

@@ -88,7 +88,7 @@ public class PC2IdleState : State<PC2Controller>
     {
         // Skip when the ball lands outside x ±4.1, is above height 2, a hit is already under way,
         // or this side hit it last.
-        if (!owner.Ball.IsMove || owner.Ball.Placement.x > 4.1 || owner.Ball.Placement.x < -4.1 || owner.Ball.transform.position.y > 2 || owner.isJiQIu || owner.Ball.CurServer == CurServerType.rival)
+        if (!owner.Ball.IsMove || owner.Ball.Placement.x > 4.1 || owner.Ball.Placement.x < -4.1 || owner.Ball.transform.position.y > 2 || owner.isJiQiu || owner.Ball.CurServer == CurServerType.rival)
         {
             return;
         }

@@ -26,7 +26,7 @@ public class PC2JumpKillState : State<PC2Controller>
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Clear the request so Idle does not re-enter this state.
         owner.isChangeJumpKillState = false;
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
         owner.Anim.speed = 0.3f;
         owner.Ball.StopTween();

@@ -27,7 +27,7 @@ public class PC2KillState : State<PC2Controller>
     {
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Marks a hit in progress so Idle and the approach state do not start another one.
-        owner.isJiQIu = true;
+        owner.isJiQiu = true;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
         PlayKill();
     }
@@ -94,7 +94,7 @@ public class PC2KillState : State<PC2Controller>
     {
         owner.PlayHitSound(owner.name);
         // The hit is finished, so the in-progress mark is cleared before the ball is sent back.
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC2EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
 
@@ -107,7 +107,7 @@ public class PC2KillState : State<PC2Controller>
     private void RivalKillBall(float energy)
     {
         owner.PlayHitSound(owner.name);
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC2EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
 

@@ -26,7 +26,7 @@ public class PC2LiftState : State<PC2Controller>
     {
         owner.JumpKillEffIdle.gameObject.SetActive(false);
         // Marks a hit in progress until a lift actually sends the ball back.
-        owner.isJiQIu = true;
+        owner.isJiQiu = true;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
         PlayLift();
     }
@@ -92,7 +92,7 @@ public class PC2LiftState : State<PC2Controller>
     private void PlayNormalBall()
     {
         owner.PlayHitSound(owner.name);
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.UpdatePC2EnergyBar();
         owner.isChangeMoveToJieQiuState = false;
 

@@ -70,7 +70,7 @@ public class PC2MoveToJieQiuState : State<PC2Controller>
             owner.StateMachine.ChangeState(PC2IdleState.Instance);
         }
         //P2和Ball的转换
-        else if (owner.Ball.IsMove && owner.Ball.Placement.x <= 4.1 && owner.Ball.Placement.x >= -4.1 && owner.Ball.transform.position.y <= 2 && !owner.isJiQIu && owner.Ball.CurServer != CurServerType.rival)
+        else if (owner.Ball.IsMove && owner.Ball.Placement.x <= 4.1 && owner.Ball.Placement.x >= -4.1 && owner.Ball.transform.position.y <= 2 && !owner.isJiQiu && owner.Ball.CurServer != CurServerType.rival)
         {
             // Act only when the z gap is within jiQiuDistance.
             if (Mathf.Abs(owner.Ball.transform.position.z - owner.transform.position.z) > DataMgr.GetMe().GetBallConf().jiQiuDistance)

@@ -29,7 +29,7 @@ public class PC2PuQiuState : State<PC2Controller>
     public override void Enter()
     {
         // Clears any hit in progress, since the dive returns the ball right away in Enter.
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
         // Slides at rolePuQiuSpeed each frame until the state changes.
         roleSpeed = DataMgr.GetMe().GetBallConf().rolePuQiuSpeed;

@@ -23,7 +23,7 @@ public class PC2ReadyJieQiuState : State<PC2Controller>
 
     public override void Enter()
     {
-        owner.isJiQIu = false;
+        owner.isJiQiu = false;
         // Clear any leftover hit flags so the first return is not blocked.
         owner.isDownKeyJiQiu = false;
         owner.transform.localRotation = Quaternion.Euler(0, 180, 0);
