@@ -1,4 +1,4 @@
-// The Begin scene (issue 5): start-up, the controller choice, pairing, the start screens, loading
+// The Begin scene: start-up, the controller choice, pairing, the start screens, loading
 // into Main, the gamepad notices; and the rules they rest on (keyMgr, ShouBingSDK, LianJieAndroid,
 // DataMgr).
 using System;
@@ -43,7 +43,6 @@ public class BeginTests
         Assert.True(Harness.Logged("Scene loaded: Main"));
     }
 
-    // Job 1
     [Fact]
     public void StartSetsUpSaveConfigAnalyticsAndGamepadThenOpensTheChoice()
     {
@@ -63,7 +62,6 @@ public class BeginTests
         Assert.True(Harness.Logged("HideSplash") && Harness.Logged("Sound: bgm_Begin"));
     }
 
-    // Job 2
     [Fact]
     public void ChoiceMovesMarksFollowsTheGamepadAndConfirmsKinect()
     {
@@ -110,7 +108,6 @@ public class BeginTests
         Assert.True(Engine.QuitRequested);
     }
 
-    // Job 3
     [Fact]
     public void RemoteStartPlaysTheAnimationThenLoadsMain()
     {
@@ -137,7 +134,6 @@ public class BeginTests
         Assert.Equal("100.0%", text.text);
     }
 
-    // Job 4
     [Fact]
     public void MotionStartPairsOnceThenBothTriggersStartTheGame()
     {
@@ -176,7 +172,6 @@ public class BeginTests
         Assert.NotNull(Open("UI_Loading"));
     }
 
-    // Job 5
     [Fact]
     public void PairingEscapeWhileUnconnectedOpensTheQuitPrompt()
     {
@@ -203,7 +198,6 @@ public class BeginTests
         Pad.SetConnected(true);
     }
 
-    // Job 6
     [Fact]
     public void GamepadModeAndLowBatteryNotices()
     {
@@ -232,7 +226,6 @@ public class BeginTests
         Assert.Null(Open("UI_BatteryLevel"));
     }
 
-    // Job 7
     [Fact]
     public void ReturningToBeginOpensTheChosenStartScreen()
     {
