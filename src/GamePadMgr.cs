@@ -33,8 +33,7 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
     {
         // Inside FixedUpdate Unity returns the fixed timestep for deltaTime, so the interval
         // counts in fixed steps.
-        float deltaTime= Time.deltaTime;
-        time += deltaTime;
+        time += Time.deltaTime;
         if (time>=maxTime)
         {
             LeftEnergyValue = ShouBingSDK.geteneryzuo();

@@ -222,14 +222,12 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
     }
     public static int GetSensorEventLength()
     {
-        int len = jo.Call<int>("getsensorlength");
-        return len;
+        return jo.Call<int>("getsensorlength");
     }
 
     public static int GetKeyEventLength()
     {
-        int len = jo.Call<int>("getkeyeventlength");
-        return len;
+        return jo.Call<int>("getkeyeventlength");
     }
     /// <summary>
     /// 获取按键事件--在这里也做了简单的包装
@@ -273,14 +271,12 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
     /// <returns></returns>
     public static int GetTouchEventLength()
     {
-        int len = jo.Call<int>("gettouchlength");
-        return len;
+        return jo.Call<int>("gettouchlength");
     }
 
     public static int GetReadBatteryLength()
     {
-        int len = jo.Call<int>("getbatterylength");
-        return len;
+        return jo.Call<int>("getbatterylength");
     }
 
     public static TouchEvent GetTouchEvent()
@@ -293,14 +289,14 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
     {
         logMgr.log("tongzhihong");
         gettongzhihong.xiaoxi = true;
-        gettongzhihong.huidong = JsonUtility.FromJson<HuiDong>(neirong); ;
+        gettongzhihong.huidong = JsonUtility.FromJson<HuiDong>(neirong);
     }
     public void tongzhilan(string neirong)//断开状态
     {
         logMgr.log("tongzhilan");
 
         gettongzhilan.xiaoxi = true;
-        gettongzhilan.huidong = JsonUtility.FromJson<HuiDong>(neirong); ;
+        gettongzhilan.huidong = JsonUtility.FromJson<HuiDong>(neirong);
     }
 
     /// <summary>
