@@ -98,18 +98,18 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
         oldValzuo = 0;
        // Takes length samples ending one short of the newest, e.g. with 30 samples and length 8 it
        // reads indices 21 to 28; it needs the window to be full, or GetRange throws.
-       var xindex= xVelList.GetRange(dataMaxCount - length - 1, length);
-        var yindex = yVelList.GetRange(dataMaxCount - length - 1, length);
-        var zindex=zVelList.GetRange(dataMaxCount - length - 1, length);
-        foreach (var item in xindex)
+       var xSamples= xVelList.GetRange(dataMaxCount - length - 1, length);
+        var ySamples = yVelList.GetRange(dataMaxCount - length - 1, length);
+        var zSamples=zVelList.GetRange(dataMaxCount - length - 1, length);
+        foreach (var item in xSamples)
         {
             x += ChaZhizuo(item);
         }
-        foreach (var item in yindex)
+        foreach (var item in ySamples)
         {
             y += ChaZhizuo(item);
         }
-        foreach (var item in zindex)
+        foreach (var item in zSamples)
         {
             z += ChaZhizuo(item);
         }
@@ -124,18 +124,18 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
         float y = 0;
         float z = 0;
         oldValyou= 0;
-        var xindex = offxVelList.GetRange(dataMaxCount - length - 1, length);
-        var yindex = offyVelList.GetRange(dataMaxCount - length - 1, length);
-        var zindex = offzVelList.GetRange(dataMaxCount - length - 1, length);
-        foreach (var item in xindex)
+        var xSamples = offxVelList.GetRange(dataMaxCount - length - 1, length);
+        var ySamples = offyVelList.GetRange(dataMaxCount - length - 1, length);
+        var zSamples = offzVelList.GetRange(dataMaxCount - length - 1, length);
+        foreach (var item in xSamples)
         {
             x += ChaZhiyou(item);
         }
-        foreach (var item in yindex)
+        foreach (var item in ySamples)
         {
             y += ChaZhiyou(item);
         }
-        foreach (var item in zindex)
+        foreach (var item in zSamples)
         {
             z += ChaZhiyou(item);
         }
@@ -145,9 +145,9 @@ public class GamePadMgr : MonoSingleton<GamePadMgr>
     /// 取绝对值
     /// </summary>
     /// <returns></returns>
-    private float Absolute(float maths)
+    private float Absolute(float value)
     {
-        return maths > 0 ? maths : -maths;
+        return value > 0 ? value : -value;
     }
     /// <summary>
     /// 当前值和上一个值的差值

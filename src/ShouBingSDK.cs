@@ -98,8 +98,8 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
             // handed to ClickKeycode.
             for (int i = 0; i < keyNum; i++)
             {
-                KeyEvent touchEvent = getkeyevent();//获取按键事件
-                Singleton<keyMgr>.instance.ClickKeycode(touchEvent.deviceId, touchEvent.keyCode, touchEvent.status);
+                KeyEvent keyEvent = getkeyevent();//获取按键事件
+                Singleton<keyMgr>.instance.ClickKeycode(keyEvent.deviceId, keyEvent.keyCode, keyEvent.status);
             }
 
             //触摸板
@@ -247,7 +247,7 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
     /// <summary>
     /// 获取Dongle版本
     /// </summary>
-    public static void getdoubleversion()
+    public static void getdongleversion()
     {
         jo.Call("getDongleVersion");
     }
@@ -302,17 +302,17 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
     /// <summary>
     /// 给出核心通知的事件
     /// </summary>
-    /// <param name="tongshihong"></param>
+    /// <param name="tongzhihong"></param>
     /// <param name="tianjia"></param>
-    public static void hongsezhuce(Action<HuiDong> tongshihong, bool tianjia)
+    public static void hongsezhuce(Action<HuiDong> tongzhihong, bool tianjia)
     {
         if (tianjia)
         {
-            tongzhihongse += tongshihong;
+            tongzhihongse += tongzhihong;
         }
         else
         {
-            tongzhihongse -= tongshihong;
+            tongzhihongse -= tongzhihong;
         }
     }
 
