@@ -12,7 +12,7 @@ public class BeginBootstrap : MonoBehaviour
     private void Start()
     {
         Umeng.Analytics.SetLogEnabled(true);
-        Singleton<UmengAgent>.getMe().OnGameSart();
+        Singleton<UmengAgent>.getMe().OnGameStart();
         AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
         // The splash is hidden and the menu music started 2 s after Start. This runs on every

@@ -14,7 +14,7 @@ public class UmengAgent : Singleton<UmengAgent>
     {
         Umeng.Analytics.StartWithAppKeyAndChannelId(appKey, channelId);
     }
-    public void OnGameSart()
+    public void OnGameStart()
     {
         Debug.Log("启动时发送");
         Umeng.Analytics.Event("GameStart");

@@ -171,16 +171,16 @@ class keyMgr : Singleton<keyMgr>
     #endregion
 
     #region 右手
-    bool isRegisterRightgamepadDelegate = false;
+    bool isRegisterRightGamepadDelegate = false;
     void RegisterRightGamepadDelegate()
     {
-        if (isRegisterRightgamepadDelegate)  //防止多次注册
+        if (isRegisterRightGamepadDelegate)  //防止多次注册
         {
             return;
         }
         logMgr.log("注册右");
 
-        isRegisterRightgamepadDelegate = true;                                    //是否已经注册委托事件 右手
+        isRegisterRightGamepadDelegate = true;                                    //是否已经注册委托事件 右手
         keyMgr.rightGamepadAKeyDownAction += RightGamepadAKeyDown;
         keyMgr.rightGamepadBKeyDownAction += RightGamepadBKeyDown;
         keyMgr.rightGamepadUpAction += RightGamepadUpMove;
@@ -190,12 +190,12 @@ class keyMgr : Singleton<keyMgr>
     }
     void DeleteRightGamepadDelegate()
     {
-        if (!isRegisterRightgamepadDelegate)
+        if (!isRegisterRightGamepadDelegate)
         {
             return;
         }
         logMgr.log("删除右");
-        isRegisterRightgamepadDelegate = false;
+        isRegisterRightGamepadDelegate = false;
         keyMgr.rightGamepadAKeyDownAction -= RightGamepadAKeyDown;
         keyMgr.rightGamepadBKeyDownAction -= RightGamepadBKeyDown;
         keyMgr.rightGamepadUpAction -= RightGamepadUpMove;

@@ -75,8 +75,8 @@ public class musicMgr : Singleton<musicMgr>
     /// <param name="musicPathname">音乐名称</param>
     /// <param name="type">所属分类</param>
     /// <param name="isPlay">播放还是停止</param>
-    /// <param name="valume">音量</param>
-    public void PlayMusic(string musicPathname, SceneType type = SceneType.commen, bool isPlay = true,float valume=1.0f)
+    /// <param name="volume">音量</param>
+    public void PlayMusic(string musicPathname, SceneType type = SceneType.commen, bool isPlay = true,float volume=1.0f)
     {
         // Stopping needs _backMusicSource to exist already; playing creates it if Start has not
         // run yet.
@@ -98,14 +98,14 @@ public class musicMgr : Singleton<musicMgr>
             // load returns null when the resource is missing, and then nothing is heard.
             AudioClip clip = load(musicPathname, type);
             _backMusicSource.clip = clip;
-            _backMusicSource.volume = valume;
+            _backMusicSource.volume = volume;
             _backMusicSource.Play();
         }
     }
    /// <param name="soundname">音效名称</param>
    /// <param name="type">分类</param>
-   /// <param name="valume">大小</param>
-    public void PlaySound(string soundname, SceneType type = SceneType.commen, float valume = 1.0f)
+   /// <param name="volume">大小</param>
+    public void PlaySound(string soundname, SceneType type = SceneType.commen, float volume = 1.0f)
     {
         if(!bofangyinxiao)
         {
@@ -125,7 +125,7 @@ public class musicMgr : Singleton<musicMgr>
             if (_SoundSource.isPlaying == false)
             {
                 AudioClip clip = load(soundname, type);
-                _SoundSource.PlayOneShot(clip, valume);
+                _SoundSource.PlayOneShot(clip, volume);
                 break;
             }
         }
