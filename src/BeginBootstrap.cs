@@ -13,13 +13,13 @@ public class BeginBootstrap : MonoBehaviour
     {
         Umeng.Analytics.SetLogEnabled(true);
         Singleton<UmengAgent>.getMe().OnGameStart();
-        AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         // The splash is hidden and the menu music started 2 s after Start. This runs on every
         // scene load, not only the first.
         DG.Tweening.DOVirtual.DelayedCall(2f, delegate
         {
-            androidJavaObject.Call("HideSplash");
+            currentActivity.Call("HideSplash");
             Singleton<musicMgr>.instance.PlayMusic("bgm_Begin", SceneType.bgm);
         });
         if (!open)

@@ -34,7 +34,7 @@ public class DataMgr
     /// Reference to the last GameData written; SaveGameData compares references, not contents, so
     /// edits to the same object are only written when baocun is true.
     /// </summary>
-    private GameData mydata_sss;
+    private GameData lastSavedData;
     private string dirPath = Application.persistentDataPath + "/Save"; //记录存档路径
     private string lujingjs = Application.streamingAssetsPath + "/JsonData/jsdata/";
     private Dictionary<string, Property> ballConf = new Dictionary<string, Property>();
@@ -95,10 +95,10 @@ public class DataMgr
             return;
         }
 
-        if (mydata_sss != _data)
+        if (lastSavedData != _data)
         {
             SavePlayerData(baocun);
-            mydata_sss = _data;
+            lastSavedData = _data;
         }
     }
 

@@ -14,11 +14,11 @@ public class UIDescription : MonoBehaviour
         mtext = transform.Find("Text").GetComponent<Text>();
         mtext.text = text;
     }
-    public void SetTextDouble(string Text)
+    public void SetTextDouble(string text)
     {
         mtext = transform.Find("Text").GetComponent<Text>();
         TextDouble = transform.Find("TextSingleDouble").GetComponent<Text>();
-        TextDouble.text = Text;
-        mtext.text = Text;
+        TextDouble.text = text;
+        mtext.text = text;
     }
 }
