@@ -21,10 +21,10 @@ public class BaseUI : MonoBehaviour
     /// <summary>
     /// Opening an open screen does nothing; closing a closed one is harmless.
     /// </summary>
-    public static void ShowOrHide(string name, bool flag)
+    public static void ShowOrHide(string name, bool show)
     {
         BaseUI ui = getMe(name);
-        if (flag)
+        if (show)
         {
             if (ui != null)
             {

@@ -20,9 +20,9 @@ namespace MyFramwork
         }
         public void LoadSceneAsyn(string name, UnityAction action)
         {
-            StartCoroutine(IELoadScenceAsyn(name, action));
+            StartCoroutine(IELoadSceneAsyn(name, action));
         }
-        IEnumerator IELoadScenceAsyn(string name, UnityAction action)
+        IEnumerator IELoadSceneAsyn(string name, UnityAction action)
         {
             float disProgress = 0;
             float currentProgress = 0;
@@ -66,9 +66,9 @@ namespace MyFramwork
         }
         public void LoadSceneAsyn(int id, UnityAction action)
         {
-            StartCoroutine(IELoadScenceAsyn(id, action));
+            StartCoroutine(IELoadSceneAsyn(id, action));
         }
-        IEnumerator IELoadScenceAsyn(int id, UnityAction action)
+        IEnumerator IELoadSceneAsyn(int id, UnityAction action)
         {
             float disProgress = 0;
             float currentProgress = 0;

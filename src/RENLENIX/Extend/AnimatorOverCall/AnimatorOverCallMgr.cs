@@ -13,13 +13,13 @@ namespace RENLENIX.Extend.AnimatorOverCall
 {
     public static class AnimatorExtend
     {
-        public static void Play(this Animator animator, string name,System.Action action, int layout = 0)
+        public static void Play(this Animator animator, string name,System.Action action, int layer = 0)
         {
             // When the layer lacks the state, nothing plays and no callback is registered; only an
             // error naming the state is logged.
-            if(animator.HasState(layout, Animator.StringToHash(name)))
+            if(animator.HasState(layer, Animator.StringToHash(name)))
             {
-                animator.Play(name, layout);
+                animator.Play(name, layer);
                 AnimatorOverCallMgr.I.AddListener(animator, action);
             }
             else
@@ -27,7 +27,7 @@ namespace RENLENIX.Extend.AnimatorOverCall
                 Debug.LogError("没有：" + name + "State");
             }
         }
-        public static void SetTrigger(this Animator animator, string name, System.Action action, int layout = 0)
+        public static void SetTrigger(this Animator animator, string name, System.Action action, int layer = 0)
         {
             // The trigger is set only when the animator has a parameter of that name.
             if (Array.Exists(animator.parameters, p => p.name == name))
@@ -40,7 +40,7 @@ namespace RENLENIX.Extend.AnimatorOverCall
                 Debug.LogError("没有：" + name + "Parameter");
             }
         }
-        public static void SetBool(this Animator animator,string name, bool isOn, System.Action action,int layout = 0)
+        public static void SetBool(this Animator animator,string name, bool isOn, System.Action action,int layer = 0)
         {
             if (Array.Exists(animator.parameters, p => p.name == name))
             {
@@ -52,13 +52,13 @@ namespace RENLENIX.Extend.AnimatorOverCall
                 Debug.LogError("没有：" + name + "Parameter");
             }
         }
-        public static void AddOverCall(this Animator animater,Action<int,int> action)
+        public static void AddOverCall(this Animator animator,Action<int,int> action)
         {
-            AnimatorOverCallMgr.I.AddListener(animater, action);
+            AnimatorOverCallMgr.I.AddListener(animator, action);
         }
-        public static void RemoveOverCall(this Animator animater, Action<int, int> action)
+        public static void RemoveOverCall(this Animator animator, Action<int, int> action)
         {
-            AnimatorOverCallMgr.I.RemoveListener(animater, action);
+            AnimatorOverCallMgr.I.RemoveListener(animator, action);
         }
         
     }
