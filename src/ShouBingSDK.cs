@@ -160,11 +160,11 @@ public class ShouBingSDK : MonoSingleton<ShouBingSDK>
             return;
         }
         // deviceId 1 updates the right level and 2 the left; any other id is ignored.
-        if (readBatteryEvent.deviceId == 1)
+        if (readBatteryEvent.deviceId == (int)KinectGamepad.right)
         {
             rightGamepadBatteryLevel = readBatteryEvent.battery;
         }
-        else if (readBatteryEvent.deviceId == 2)
+        else if (readBatteryEvent.deviceId == (int)KinectGamepad.left)
         {
             leftGamepadBatteryLevel = readBatteryEvent.battery;
         }

@@ -253,41 +253,41 @@ class keyMgr : Singleton<keyMgr>
         // pressed and false means released, and only codes 126 and 127 report a release. Example:
         // (1, 131, true) invokes rightGamepadBKeyDownAction, which sends Escape while the right
         // handlers are registered.
-        if (deviceId == 2 && keycode == 130 && status)
+        if (deviceId == (int)KinectGamepad.left && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_JOYSTAICK_A && status)
         {
             logMgr.log("→按下");
             leftGamepadAKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && keycode == 131 && status)
+        else if (deviceId == (int)KinectGamepad.left && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_JOYSTAICK_B && status)
         {
             logMgr.log("↓按下");
             leftGamepadBKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && keycode == 126 && status)
+        else if (deviceId == (int)KinectGamepad.left && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_L2 && status)
         {
             logMgr.log("L按下");
             leftGamepadL2KeyDownAction?.Invoke();
-        } else if (deviceId == 2 && keycode == 126 && !status)
+        } else if (deviceId == (int)KinectGamepad.left && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_L2 && !status)
         {
             logMgr.log("L抬起");
             leftGamepadL2KeyUpAction?.Invoke();
         }
-        else if (deviceId == 1 && keycode == 130 && status)
+        else if (deviceId == (int)KinectGamepad.right && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_JOYSTAICK_A && status)
         {
             logMgr.log("A按下");
             rightGamepadAKeyDownAction?.Invoke();
         }
-        else if (deviceId == 1 && keycode == 131 && status)
+        else if (deviceId == (int)KinectGamepad.right && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_JOYSTAICK_B && status)
         {
             logMgr.log("B按下");
             rightGamepadBKeyDownAction?.Invoke();
         }
-        else if (deviceId == 1 && keycode == 127 && status)
+        else if (deviceId == (int)KinectGamepad.right && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_R2 && status)
         {
             logMgr.log("R按下");
             rightGamepadR2KeyDownAction?.Invoke();
         }
-        else if (deviceId == 1 && keycode == 127 && !status)
+        else if (deviceId == (int)KinectGamepad.right && keycode == (int)KinectGamepadKeycode.KW_KEY_IDX_HWD_R2 && !status)
         {
             logMgr.log("R抬起");
             rightGamepadR2KeyUpAction?.Invoke();
@@ -469,7 +469,7 @@ class keyMgr : Singleton<keyMgr>
         // moves only sideways, so a diagonal push cools down as one direction. Example: device 2
         // at (50, 30) with isLeftLeft already true does nothing until the cooldown ends. The left
         // stick uses 60 and 200 as edges, the right stick 0 and 200.
-        if (deviceId == 2 && x <= 60 && !isLeftLeft)
+        if (deviceId == (int)KinectGamepad.left && x <= 60 && !isLeftLeft)
         {
             logMgr.log("左手左移动");
             // Clearing the previous direction first lets a change of direction fire at once,
@@ -482,7 +482,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftLeft = true;
             leftGamepadLeftKeyDownAction?.Invoke();     // 左手摇杆左
         }
-        else if (deviceId == 2 && x >= 200 && !isLeftRight)
+        else if (deviceId == (int)KinectGamepad.left && x >= 200 && !isLeftRight)
         {
             logMgr.log("左手右移动");
             ResetLeftLastMoveTimeCD();
@@ -491,7 +491,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftRight = true;
             leftGamepadRightKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && y <= 60 && !isLeftUp && x > 60 && x < 200)
+        else if (deviceId == (int)KinectGamepad.left && y <= 60 && !isLeftUp && x > 60 && x < 200)
         {
             logMgr.log("左手上移动");
             ResetLeftLastMoveTimeCD();
@@ -500,7 +500,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftUp = true;
             leftGamepadUpKeyDownAction?.Invoke();
         }
-        else if (deviceId == 2 && y >= 200 && !isLeftDown && x > 60 && x < 200)
+        else if (deviceId == (int)KinectGamepad.left && y >= 200 && !isLeftDown && x > 60 && x < 200)
         {
             logMgr.log("左手下移动");
             ResetLeftLastMoveTimeCD();
@@ -509,7 +509,7 @@ class keyMgr : Singleton<keyMgr>
             isLeftDown = true;
             leftGamepadDownKeyDownAction?.Invoke();
         }
-        else if (deviceId == 1 && x <= 0 && !isRightLeft)
+        else if (deviceId == (int)KinectGamepad.right && x <= 0 && !isRightLeft)
         {
             logMgr.log("右手左移动");
             // Same sequence as the left stick, using the right side's flags, timer and events.
@@ -519,7 +519,7 @@ class keyMgr : Singleton<keyMgr>
             isRightLeft = true;
             rightGamepadLeftAction?.Invoke();
         }
-        else if (deviceId == 1 && x >= 200 && !isRightRight)
+        else if (deviceId == (int)KinectGamepad.right && x >= 200 && !isRightRight)
         {
             logMgr.log("右手右移动");
             ResetRightLastMoveTimeCD();
@@ -528,7 +528,7 @@ class keyMgr : Singleton<keyMgr>
             isRightRight = true;
             rightGamepadRightAction?.Invoke();
         }
-        else if (deviceId == 1 && y <= 0 && !isRightUp && x > 0 && x < 200)
+        else if (deviceId == (int)KinectGamepad.right && y <= 0 && !isRightUp && x > 0 && x < 200)
         {
             logMgr.log("右手上移动");
             ResetRightLastMoveTimeCD();
@@ -537,7 +537,7 @@ class keyMgr : Singleton<keyMgr>
             isRightUp = true;
             rightGamepadUpAction?.Invoke();
         }
-        else if (deviceId == 1 && y >= 200 && !isRightDown && x > 0 && x < 200)
+        else if (deviceId == (int)KinectGamepad.right && y >= 200 && !isRightDown && x > 0 && x < 200)
         {
             logMgr.log("右手下移动");
             ResetRightLastMoveTimeCD();
