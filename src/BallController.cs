@@ -921,7 +921,7 @@ public class BallController : MonoBehaviour
             isMove = false;
             _rb.useGravity = true;
             _rb.velocity = Vector3.zero;
-            _rb.constraints = 0;
+            _rb.constraints = RigidbodyConstraints.None;
 
             CurrBoutEnd();
         }

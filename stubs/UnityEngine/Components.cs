@@ -73,7 +73,7 @@ namespace UnityEngine
         public void Stop() { looping = false; endTime = -1; }
     }
 
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
 
     /// <summary>Holds the body's settings; the game moves its objects itself, so nothing is simulated.</summary>
     public class Rigidbody : Component
