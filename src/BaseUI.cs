@@ -21,10 +21,10 @@ public class BaseUI : MonoBehaviour
     /// <summary>
     /// Opening an open screen does nothing; closing a closed one is harmless.
     /// </summary>
-    public static void ShowOrHide(string name, bool show)
+    public static void ShowOrHide(string name, bool flag)
     {
         BaseUI ui = getMe(name);
-        if (show)
+        if (flag)
         {
             if (ui != null)
             {
